@@ -676,18 +676,18 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                         if (leaveFile == LeaveFile.On)
                         {
                             // 削除しない
-                            spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.FILE_LEAVE;
+                            spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.Save;
                         }
                         else
                         {
                             // 画像を保持しない -> 移動
-                            spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.FILE_MOVE;
+                            spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.Delete;
                         }
                         spSf.fileURI = string.Empty;
                     }
                     else if (callApp == ScanToMobileMain.CallApp.Organizer)
                     {
-                        spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.FILE_NOTHING;
+                        spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.None;
                         // The link list is indexed by the same position as the file list. If it
                         // holds fewer entries, the indexer throws, the catch below logs it, and
                         // execSend returns false.
@@ -702,7 +702,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                     }
                     else if (callApp == ScanToMobileMain.CallApp.Raku2)
                     {
-                        spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.FILE_MOVE;
+                        spSf.ActionFlag = ScantoMobileRemote.SendFile.ActionFile.Delete;
                         spSf.fileURI = string.Empty;
                     }
 
@@ -1097,7 +1097,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 }
 
                 // スキャン to モバイル連携オブジェクト取得
-                String strObjUrl = PORTHEAD + System.Environment.UserDomainName + "\\"
+                String strObjUrl = PORTHEAD + System.Environment.UserDomainName + "_"
                     + System.Environment.UserName + URLNAME;
                 Utility.writeTraceLog(string.Empty, string.Format("REMOTEOBJ={0}", strObjUrl));
                 // Activator.GetObject only builds a proxy and does not connect. A missing or busy
@@ -1350,8 +1350,8 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             // アプリケーション終了時ファイル削除状態取得
             uint uiLeaveFile = Utility.GetPrivateProfileInt(SECCONF, KEYDEL, 0, strAppSet);
             Utility.writeTraceLog(string.Empty, "iLeaveFile=" + uiLeaveFile.ToString());
-            // Only the value 1 gives LeaveFile.On, which execSend turns into FILE_LEAVE. A missing
-            // key or any other value gives Off, which becomes FILE_MOVE.
+            // Only the value 1 gives LeaveFile.On, which execSend turns into ActionFile.Save. A missing
+            // key or any other value gives Off, which becomes ActionFile.Delete.
             if (uiLeaveFile == (uint)ScanToMobileExec.LeaveFile.On)
             {
                 return LeaveFile.On;

@@ -56,6 +56,8 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         public const UInt16 LCID_RU = 0x0419;
 
         public const int MAXPATH = 260;
+        /// <summary>ファイルパスのバッファサイズ</summary>
+        public const int FILE_PATH_MAX = MAXPATH;
 
         private const string SCANTOMOBILE_COMMONKEY = "COMMON_KEY_PLACEHOLDER";
         private const int PASSWORD_SHIFT = 11;

@@ -283,5 +283,60 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties {
                 return ResourceManager.GetString("IDS_R2MOBILE", resourceCulture);
             }
         }
+    
+        
+        internal static string IDS_BTN_OK {
+            get {
+                return ResourceManager.GetString("IDS_BTN_OK", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_BTN_CANCEL {
+            get {
+                return ResourceManager.GetString("IDS_BTN_CANCEL", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_BTN_HELP {
+            get {
+                return ResourceManager.GetString("IDS_BTN_HELP", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_DETAIL_TITLE {
+            get {
+                return ResourceManager.GetString("IDS_DETAIL_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_LBL_PORT {
+            get {
+                return ResourceManager.GetString("IDS_LBL_PORT", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_ERRMSG_20 {
+            get {
+                return ResourceManager.GetString("IDS_ERRMSG_20", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_CONFIG_TITLE {
+            get {
+                return ResourceManager.GetString("IDS_CONFIG_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_CHK_DELETEFILE {
+            get {
+                return ResourceManager.GetString("IDS_CHK_DELETEFILE", resourceCulture);
+            }
+        }
+        
+        internal static string IDS_ERRMSG_21 {
+            get {
+                return ResourceManager.GetString("IDS_ERRMSG_21", resourceCulture);
+            }
+        }
     }
 }
