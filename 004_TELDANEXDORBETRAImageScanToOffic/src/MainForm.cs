@@ -86,7 +86,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <summary>ipcポート 接頭子</summary>
         private const string PortHead  = @"Port_Raku2_";
         /// <summary>ipcポート パス区切り</summary>
-        private const string PassSep   = @"\";
+        private const string PassSep   = @"_";
 
         /// <summary>同報送信種別：スキャナ状態通知</summary>
         private const int SendKindScannerStatus = 1;
@@ -328,6 +328,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         private int tcpReceivePort;
         /// <summary>一度でも表示されたか？</summary>
         private bool wasShowFormEvenOnce = false;
+
+        /// <summary>FormMain_Load の処理を済ませたか</summary>
+        private bool isLoaded = false;
         /// <summary>TCP受信スレッド</summary>
         private Thread TcpListenerThread = null;
         /// <summary>同報受信スレッド</summary>
@@ -1298,6 +1301,12 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <param name="e">イベントに関連するデータ</param>
         private void FormMain_Load(object sender, EventArgs e)
         {
+            // Mono raises Load again when the hidden form is first shown; the work below runs once.
+            if (isLoaded)
+            {
+                return;
+            }
+            isLoaded = true;
             Util.writeTraceLog("FormMain_Load Start", "");
             // 再描画イベント
             ehRedraw += new RedrawEventHandler(OnRedraw);
@@ -1311,8 +1320,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             setFocusMethodList.Add(new SetFocusBtnHelpDelegate(btnHelp.Focus));
             setFocusMethodList.Add(new SetFocusLblFailSendDelegate(lblAppStatusFailSending.Focus));
 
-            // The form starts hidden, and only the tray icon shows.
+            // The form starts hidden, and only the tray icon shows. Mono makes the form visible only
+            // after Load returns, so the hide is also posted to run after it.
             Visible = false;
+            BeginInvoke(new MethodInvoker(delegate { Visible = false; }));
 
 
             // 自アプリケーションをセッション状態通知に登録する
@@ -1380,9 +1391,6 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
 
                 IpcServerChannel channel = new IpcServerChannel(userPort);
                 ChannelServices.RegisterChannel(channel, false);
-                RemotingConfiguration.RegisterWellKnownServiceType(typeof(RemoteObjectClass),
-                                                                    URLName,
-                                                                    WellKnownObjectMode.SingleCall);
                 remoteObj = new RemoteObjectClass();
 
                 // Handlers are attached before Marshal publishes remoteObj, so no remote call can
@@ -2775,12 +2783,12 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     }
                     if (isFileToBeDeleted == false)
                     {
-                        if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag != SendFile.ActionFile.Nothing)
+                        if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag != SendFile.ActionFile.None)
                         {
                             isFileToBeDeleted = true;
                         }
                     }
-                    if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag != SendFile.ActionFile.Nothing)
+                    if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag != SendFile.ActionFile.None)
                     {
                         try
                         {
@@ -2848,9 +2856,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 try
                 {
                     // Delete files are removed when not confirming, or when the user answered Yes.
-                    // OnlyWhenSucceed files are removed only when confirming and the user answered
-                    // Yes. So DeleteFile(false) never touches OnlyWhenSucceed files.
-                    if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag != SendFile.ActionFile.Nothing)
+                    // Save files are removed only when confirming and the user answered
+                    // Yes. So DeleteFile(false) never touches Save files.
+                    if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag != SendFile.ActionFile.None)
                     {
                         if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag == SendFile.ActionFile.Delete)
                         {
@@ -2863,7 +2871,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                                 File.Delete(((SendFileInfo)sendFileInfoArray[i]).filePath);
                             }
                         }
-                        else if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag == SendFile.ActionFile.OnlyWhenSucceed)
+                        else if (((SendFileInfo)sendFileInfoArray[i]).ActionFlag == SendFile.ActionFile.Save)
                         {
                             if (isNecessaryToConfirm)
                             {

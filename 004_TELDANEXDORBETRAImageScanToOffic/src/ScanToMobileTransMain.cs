@@ -77,7 +77,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
 
                 // コマンドラインパラメータ取得
                 Def.DispErrorCode dec = consoleUtil.CheckCommandParam();
-                if (dec != Def.DispErrorCode.ERR_OK)
+                if (dec != Def.DispErrorCode.ErrOK)
                 {
                     dispMessage = string.Format(Properties.Resources.MsgInternalError, (int)dec);
                     Util.writeErrorLog("Display message", dispMessage);

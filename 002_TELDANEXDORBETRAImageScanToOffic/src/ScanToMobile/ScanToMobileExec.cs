@@ -1079,7 +1079,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
 
                     // スキャン to モバイル連携処理起動
                     string strExePath = Application.ExecutablePath;
-                    string strTransPath = System.IO.Path.GetDirectoryName(strExePath) + "\\" + TRANSEXE;
+                    string strTransPath = System.IO.Path.GetDirectoryName(strExePath) + System.IO.Path.DirectorySeparatorChar + TRANSEXE;
                     // 動作モード + locale&ヘルプパス 作成
                     string strArg = (int)mode + " " + ScanToMobileMain.locale.ToUpper() + " \"" + ScanToMobileMain.helpPath + "\"";
                     Utility.writeTraceLog(string.Empty, string.Format("{0} {1}", strTransPath, strArg));

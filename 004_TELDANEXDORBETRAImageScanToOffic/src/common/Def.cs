@@ -624,6 +624,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common {
         /// ホスト名のバイトサイズ
         /// </summary>
         public const int ByteSizeHostName = 64;
+        /// <summary>
+        /// デバイス名サイズ(SCD)のバイト数
+        /// </summary>
+        public const int DEVICE_NAME_WORD_LENGTH = 4;
 
         /// <summary>
         /// リザーブのバイトサイズ
@@ -879,6 +883,15 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common {
         /// スキャナー状態：操作画面の「読込指示」以外を表示中
         /// </summary>
         public const int ScannerStatusShowOtherDlg = 2;
+
+        /// <summary>
+        /// スキャナ使用状態(電文の値)
+        /// </summary>
+        public enum SCANNERSTATUS : int {
+            SCANNER_STATUS_NOTUSE = ScannerStatusOK,
+            SCANNER_STATUS_USE = ScannerStatusShowReadDlg,
+            SCANNER_STATUS_OTHERUSE = ScannerStatusShowOtherDlg,
+        }
 
         #endregion
 

@@ -141,7 +141,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             {
                 return 10;
             }
-            return Def.OK;
+            return Def.NetworkStatusOk;
         }
     }
 }

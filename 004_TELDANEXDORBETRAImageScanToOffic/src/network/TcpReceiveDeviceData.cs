@@ -21,38 +21,38 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             int offset = 0;
 
             // ヴァージョンのセット
-            byte[] word = new byte[Def.VERSION_WORD_LENGTH];
-            Array.Copy(receivedata, word, Def.VERSION_WORD_LENGTH);
+            byte[] word = new byte[Def.ByteSizeVersion];
+            Array.Copy(receivedata, word, Def.ByteSizeVersion);
             Array.Reverse(word);
             this.header.Ver = BitConverter.ToInt32(word, 0);
-            offset += Def.VERSION_WORD_LENGTH;
+            offset += Def.ByteSizeVersion;
 
             // Commandのセット
-            word = new byte[Def.CMD_WORD_LENGTH];
+            word = new byte[Def.ByteSizeCommand];
             int count = 0;
             // The command is up to CMD_WORD_LENGTH - 1 characters and ends at the first zero byte.
-            for (; count < Def.CMD_WORD_LENGTH - 1; count++)
+            for (; count < Def.ByteSizeCommand - 1; count++)
             {
                 if (receivedata[offset + count] == 0)
                 {
                     break;
                 }
             }
-            Array.Copy(receivedata, offset, word, 0, Def.CMD_WORD_LENGTH);
+            Array.Copy(receivedata, offset, word, 0, Def.ByteSizeCommand);
             this.header.Command = Util.EncodeCharCode.GetString(word, 0, count);
-            offset = offset + Def.CMD_WORD_LENGTH;
+            offset = offset + Def.ByteSizeCommand;
 
             // ステータスのセット
-            word = new byte[Def.STATUS_WORD_LENGTH];
-            Array.Copy(receivedata, offset, word, 0, Def.STATUS_WORD_LENGTH);
+            word = new byte[Def.ByteSizeStatusCode];
+            Array.Copy(receivedata, offset, word, 0, Def.ByteSizeStatusCode);
             Array.Reverse(word);
             // The status is big-endian on the wire.
             this.header.Status = BitConverter.ToUInt32(word, 0);
-            offset += Def.STATUS_WORD_LENGTH;
+            offset += Def.ByteSizeStatusCode;
 
             // 予約データ
-            byte[] bw = new byte[Def.RESERVEWORD_LEN];
-            Array.Copy(receivedata, offset, bw, 0, Def.RESERVEWORD_LEN);
+            byte[] bw = new byte[Def.ByteSizeReserve];
+            Array.Copy(receivedata, offset, bw, 0, Def.ByteSizeReserve);
             this.header.Reserve = bw;
         }
 

@@ -22,14 +22,14 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             int offset = 0;
 
             // Verのセット
-            byte[] word = new byte[Def.VERSION_WORD_LENGTH];
-            Array.Copy(receivedata, word, Def.VERSION_WORD_LENGTH);
+            byte[] word = new byte[Def.ByteSizeVersion];
+            Array.Copy(receivedata, word, Def.ByteSizeVersion);
             Array.Reverse(word);
             this.header.Ver = BitConverter.ToInt32(word, 0);
-            offset += Def.VERSION_WORD_LENGTH;
+            offset += Def.ByteSizeVersion;
 
             // Commandのセット
-            word = new byte[Def.CMD_WORD_LENGTH];
+            word = new byte[Def.ByteSizeCommand];
             int count = 0;
             // The command ends at the first zero byte, and at most 3 characters are taken whatever
             // CMD_WORD_LENGTH is.
@@ -40,9 +40,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
                     break;
                 }
             }
-            Array.Copy(receivedata, offset, word, 0, Def.CMD_WORD_LENGTH);
+            Array.Copy(receivedata, offset, word, 0, Def.ByteSizeCommand);
             this.header.Command = Util.EncodeCharCode.GetString(word, 0, count);
-            offset = offset + Def.CMD_WORD_LENGTH;
+            offset = offset + Def.ByteSizeCommand;
 
             // デバイス名サイズ
             word = new byte[Def.DEVICE_NAME_WORD_LENGTH];
@@ -54,43 +54,43 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             offset += Def.DEVICE_NAME_WORD_LENGTH;
 
             // デバイス表示属性
-            word = new byte[Def.DEVICE_DISP_TYPE_LENGTH];
-            Array.Copy(receivedata, offset, word, 0, Def.DEVICE_DISP_TYPE_LENGTH);
+            word = new byte[Def.ByteSizeDeviceDispTypeSCD];
+            Array.Copy(receivedata, offset, word, 0, Def.ByteSizeDeviceDispTypeSCD);
             Array.Reverse(word);
             this.header.DeviceDispType = BitConverter.ToUInt16(word, 0);
-            offset += Def.DEVICE_DISP_TYPE_LENGTH;
+            offset += Def.ByteSizeDeviceDispTypeSCD;
             // デバイス種別 
-            word = new byte[Def.DEVICE_TYPE_LENGTH];
-            Array.Copy(receivedata, offset, word, 0, Def.DEVICE_TYPE_LENGTH);
+            word = new byte[Def.ByteSizeDeviceTypeSCD];
+            Array.Copy(receivedata, offset, word, 0, Def.ByteSizeDeviceTypeSCD);
             Array.Reverse(word);
             this.header.DeviceType = BitConverter.ToUInt16(word, 0);
-            offset += Def.DEVICE_TYPE_LENGTH;
+            offset += Def.ByteSizeDeviceTypeSCD;
 
             // MACアドレス
-            byte[] addrword = new byte[Def.MAC_LENGTH];
+            byte[] addrword = new byte[Def.ByteSizeMacAddress];
             // The MAC is kept in wire order.
-            Array.Copy(receivedata, offset, addrword, 0, Def.MAC_LENGTH);
+            Array.Copy(receivedata, offset, addrword, 0, Def.ByteSizeMacAddress);
             this.header.MacAddress = addrword;
-            offset += Def.MAC_LENGTH;
+            offset += Def.ByteSizeMacAddress;
 
             //予約データ
-            word = new byte[Def.RESERVEWORD_LEN];
-            Array.Copy(receivedata, offset, word, 0, Def.RESERVEWORD_LEN);
+            word = new byte[Def.ByteSizeReserve];
+            Array.Copy(receivedata, offset, word, 0, Def.ByteSizeReserve);
             this.header.Reserve = word;
-            offset += Def.RESERVEWORD_LEN;
+            offset += Def.ByteSizeReserve;
 
             //パスワード
             count = 0;
             // The password is copied as the whole fixed-length field, zero padding included.
-            for (; count < Def.MAX_PASSWORD_NAME_LENGTH - 1; count++)
+            for (; count < Def.ByteSizePassWord - 1; count++)
             {
                 if (receivedata[offset + count] == 0)
                 {
                     break;
                 }
             }
-            Array.Copy(receivedata, offset, this.header.Password, 0, Def.MAX_PASSWORD_NAME_LENGTH);
-            offset += Def.MAX_PASSWORD_NAME_LENGTH;
+            Array.Copy(receivedata, offset, this.header.Password, 0, Def.ByteSizePassWord);
+            offset += Def.ByteSizePassWord;
 
             // デバイス名
             if (this.header.DeviceNameSize < 0 || this.header.DeviceNameSize > receivedata.Length - offset)
@@ -171,7 +171,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             {
                 return 2;
             }
-            return Def.OK;
+            return Def.NetworkStatusOk;
         }
     }
 }

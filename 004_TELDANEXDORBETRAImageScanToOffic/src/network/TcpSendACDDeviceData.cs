@@ -45,11 +45,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
                 //ヘッダー
                 ms.Write(this.header.GetHeaderData, 0, this.header.GetHeaderLength);
                 // ワード境界できれていない場合、0x00でパディングする。
-                if ((this.header.GetHeaderLength % Def.WORD_BOUNDARY) != 0)
+                if ((this.header.GetHeaderLength % Def.DelimitateSizeOfData) != 0)
                 {
                     // Pads with zero bytes so the message ends on a word boundary. With a boundary
                     // of 4, a 14-byte header gets 2 bytes.
-                    int paddinglen = Def.WORD_BOUNDARY - (this.header.GetHeaderLength % Def.WORD_BOUNDARY);
+                    int paddinglen = Def.DelimitateSizeOfData - (this.header.GetHeaderLength % Def.DelimitateSizeOfData);
                     byte[] padding = new byte[paddinglen];
                     ms.Write(padding, 0, padding.Length);
                 }

@@ -63,7 +63,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             //アドレスのセット
             string[] ipaddr = inIpAddress.Split('.');
             //保持フィールドを0x00で初期化（各バイトをセットするたびに0x00は必要ないので）
-            for (int a = 0; a < Def.IP_ADDRESS_COUNT; a++)
+            for (int a = 0; a < Def.ByteSizeIPAddress; a++)
             {
                 // Needs at least IP_ADDRESS_COUNT dot-separated parts. Empty parts leave that byte
                 // as initialised, and only the low byte of each number is kept, so "300" becomes
@@ -84,7 +84,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             // MAC_LEN pairs are read, and a shorter string makes Substring throw.
             for (int a = 0; a < 8; a++)
             {
-                if (a >= Def.MAC_LEN)
+                if (a >= Def.MacAddressLength)
                 {
                     //余りの２バイトは0x00なので,MAC情報を格納しなかった
                     break;
@@ -128,11 +128,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
                 //ヘッダー
                 ms.Write(this.header.GetHeaderData, 0, this.header.GetHeaderLength);
                 // ワード境界できれていない場合、0x00でパディングする。
-                if ((this.header.GetHeaderLength % Def.WORD_BOUNDARY) != 0)
+                if ((this.header.GetHeaderLength % Def.DelimitateSizeOfData) != 0)
                 {
                     // Pads with zero bytes up to the word boundary. With a boundary of 4, a
                     // 30-byte header gets 2 bytes and becomes 32.
-                    int paddinglen = Def.WORD_BOUNDARY - (this.header.GetHeaderLength % Def.WORD_BOUNDARY);
+                    int paddinglen = Def.DelimitateSizeOfData - (this.header.GetHeaderLength % Def.DelimitateSizeOfData);
                     byte[] padding = new byte[paddinglen];
                     ms.Write(padding, 0, padding.Length);
                 }

@@ -82,25 +82,25 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
                 //送信データ
                 ms.Write(this.senddata, 0, this.senddata.Length);
                 // ワード境界できれていない場合、0x00でパディングする。
-                if ((this.senddata.Length % Def.WORD_BOUNDARY) != 0)
+                if ((this.senddata.Length % Def.DelimitateSizeOfData) != 0)
                 {
                     // Pads the data with zero bytes to the word boundary, for example 10 data
                     // bytes gain 2 with a boundary of 4.
-                    int paddinglen = Def.WORD_BOUNDARY - (this.senddata.Length % Def.WORD_BOUNDARY);
+                    int paddinglen = Def.DelimitateSizeOfData - (this.senddata.Length % Def.DelimitateSizeOfData);
                     byte[] padding = new byte[paddinglen];
                     ms.Write(padding, 0, padding.Length);
                 }
                 sendData = ms.ToArray();
 
                 // 送信データ＋ヘッダー部分のサイズを取得し、ヘッダー部分に設定
-                byte[] size = new byte[Def.SIZE_WORD_LENGTH];
+                byte[] size = new byte[Def.ByteSizePacketSize];
                 // The total padded length, header included, overwrites the 4 bytes at offset 16.
                 // This replaces the size given to the constructor; 1000 bytes in all sends 1000.
                 // Offset 16 must stay the FileSize position in the header.
                 size = BitConverter.GetBytes((uint)sendData.Length);
                 Array.Reverse(size);
                 // ファイルサイズ設定
-                Array.Copy(size, 0, sendData, 16, Def.SIZE_WORD_LENGTH);
+                Array.Copy(size, 0, sendData, 16, Def.ByteSizePacketSize);
             }
             return sendData;
         }

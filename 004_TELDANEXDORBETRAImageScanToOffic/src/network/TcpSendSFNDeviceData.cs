@@ -79,11 +79,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
                 ms.Write(this.senddata, 0, this.senddata.Length);
 
                 // ワード境界できれていない場合、0x00でパディングする。
-                if ((this.senddata.Length % Def.WORD_BOUNDARY) != 0)
+                if ((this.senddata.Length % Def.DelimitateSizeOfData) != 0)
                 {
                     // Padding is based on the data length alone. Every chunk is therefore aligned
                     // on its own, with the header counted only in the first chunk.
-                    int paddinglen = Def.WORD_BOUNDARY - (this.senddata.Length % Def.WORD_BOUNDARY);
+                    int paddinglen = Def.DelimitateSizeOfData - (this.senddata.Length % Def.DelimitateSizeOfData);
                     byte[] padding = new byte[paddinglen];
                     ms.Write(padding, 0, padding.Length);
                 }
