@@ -356,6 +356,7 @@ namespace ScanToSFUpload.Controller
                                     config.ColumSizeList.RemoveAt(j);
                                     config.FromObjectList.RemoveAt(j);
                                     config.SearchabeList.RemoveAt(j);
+                                    config.TypeList.RemoveAt(j);
                                 }
                             }
 

@@ -18,6 +18,18 @@ namespace ScanToSFUpload.Utilities
     internal class ErrorHandler
     {
         // Summary
+        //   Base of the user settings error codes; a DefineParam.Error detail code is ORed into it.
+        public const int ERROR_SET_OTHER = CommonConst.RC_USER_SETTING_NOAUTH & ~0xF;
+
+        // Summary
+        //   Errors of the library itself.
+        public static class SystemErrors
+        {
+            // A search without the column settings of a login and describe.
+            public const int ERR_WITHOUT_LOGIN = CommonConst.RC_INVALID_SESSION_ID;
+        }
+
+        // Summary
         //   Process exception.
         // Parameter
         //   <exception>: exception
