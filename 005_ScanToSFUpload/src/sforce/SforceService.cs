@@ -19,11 +19,13 @@ namespace ScanToSFUpload.sforce {
         
         private const string DefaultUrl = "https://login.salesforce.com/services/Soap/c/20.0";
         
+        // Read before the first client is built: under Mono, building one reloads the configuration.
+        private static readonly string ConfiguredUrl = ConfigurationManager.AppSettings["ScanToSFUpload.sforce.SforceService"];
+        
         private SessionHeader sessionHeaderValueField;
         
         public SforceService() {
-            string url = ConfigurationManager.AppSettings["ScanToSFUpload.sforce.SforceService"];
-            this.Url = string.IsNullOrEmpty(url) ? DefaultUrl : url;
+            this.Url = string.IsNullOrEmpty(ConfiguredUrl) ? DefaultUrl : ConfiguredUrl;
         }
         
         public SessionHeader SessionHeaderValue {
