@@ -164,7 +164,8 @@ namespace ScanToOffice.Tests
                 thread.IsBackground = true;
                 thread.Start();
                 held.WaitOne();
-                ChannelServices.RegisterChannel(new IpcChannel("Port_Raku2_" + Environment.UserDomainName + "_" + Environment.UserName), false);
+                ChannelServices.RegisterChannel(new IpcChannel(new Hashtable { { "name", "trans-side" },
+                    { "portName", "Port_Raku2_" + Environment.UserDomainName + "_" + Environment.UserName } }, null, null), false);
                 var remote = new RemoteObjectClass();
                 remote.NotifyStatus += () => 3;
                 remote.NotifyTotalFileNumber += () => 0;

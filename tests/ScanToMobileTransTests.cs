@@ -15,6 +15,20 @@ namespace ScanToOffice.Tests
         private const string Log = "ScanToMobileTrans.log";
         private static readonly string Trans = Path.Combine(Proc.Bin, "ScanToMobileTrans.exe");
 
+        private static bool clientRegistered;
+
+        /// <summary>The remoting object of the run's ScanToMobileTrans, as ScanToMobile reaches it.</summary>
+        private static RemoteObjectClass Remote(Proc run)
+        {
+            if (!clientRegistered)
+            {
+                ChannelServices.RegisterChannel(new IpcClientChannel(new Hashtable { { "name", "tests-client" } }, null), false);
+                clientRegistered = true;
+            }
+            return (RemoteObjectClass)Activator.GetObject(typeof(RemoteObjectClass),
+                "ipc://Port_Raku2_" + Environment.UserDomainName + "_" + run.User + "/scantomobiletrans.rem");
+        }
+
         [Fact]
         public void StartErrorsAreShown()
         {
@@ -44,10 +58,7 @@ namespace ScanToOffice.Tests
                 run.Settings(Proc.FreeUdpPort(), "pw");
                 run.Start(Trans, "2", "0409", "");
                 run.WaitLog(Log, "Preparing connection OK");
-                if (ChannelServices.GetChannel("ipc client") == null)
-                    ChannelServices.RegisterChannel(new IpcClientChannel(), false);
-                var remote = (RemoteObjectClass)Activator.GetObject(typeof(RemoteObjectClass),
-                    "ipc://Port_Raku2_" + Environment.UserDomainName + "_" + run.User + "/scantomobiletrans.rem");
+                RemoteObjectClass remote = Remote(run);
                 Assert.Equal(2, remote.GetStatus());
                 Assert.Equal(string.Empty, remote.GetLastErrorMessage());
                 string a = Path.Combine(run.Home, "a.jpg"), b = Path.Combine(run.Home, "b.jpg");
@@ -62,6 +73,38 @@ namespace ScanToOffice.Tests
                 Assert.Equal(2, remote.GetTotalFileNumber());
                 Assert.Equal(1234L, remote.GetTotalFileSize());
                 Assert.True(remote.SetForeground());
+            }
+        }
+    
+
+        [Fact]
+        public void TrayMenuShowsTheVersionAndEndDeletesTheSentFiles()
+        {
+            using (var run = new Proc())
+            {
+                run.Settings(Proc.FreeUdpPort(), "pw");
+                run.StartProgram("trayer", "--edge", "top", "--align", "right", "--widthtype", "pixel", "--width", "100", "--height", "24");
+                run.Start(Trans, "2", "0409", "");
+                run.WaitLog(Log, "Preparing connection OK");
+                RemoteObjectClass remote = Remote(run);
+                string a = Path.Combine(run.Home, "a.jpg");
+                File.WriteAllBytes(a, new byte[10]);
+                Assert.True(remote.AddFileList(new ArrayList { new SendFile { filePath = a, fileURI = "", ActionFlag = SendFile.ActionFile.Delete } }));
+                Proc.Click("ScanToMobileTrans", 391, 360);                 // Close: back to the tray
+
+                int width = int.Parse(Proc.XDo("getdisplaygeometry").Split(' ')[0]);
+                Action<int> menu = y =>
+                {
+                    Proc.XDo("mousemove", (width - 16).ToString(), "11", "click", "3");
+                    System.Threading.Thread.Sleep(1500);
+                    Proc.XDo("mousemove", (width - 100).ToString(), y.ToString(), "click", "1");
+                };
+                menu(139);                                                 // Version
+                Proc.Click("Version information", 264, 85);                // OK
+                menu(168);                                                 // End
+                run.WaitLog(Log, "ToolStripMenuItem_End_Click");
+                Proc.Wait(() => !File.Exists(a), 20, "the file flagged Delete to be deleted");
+                run.WaitLog(Log, "End\t楽２モバイル連携");
             }
         }
     }

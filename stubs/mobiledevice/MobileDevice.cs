@@ -22,11 +22,11 @@ namespace ScanToOffice.Stubs
         private static int Main(string[] args)
         {
             var opt = new Dictionary<string, string> { { "--name", "Test phone" }, { "--mac", "02AB00000001" }, { "--password", "" },
-                                                       { "--interval", "3" }, { "--error-file", "" }, { "--error-status", "00040001" } };
+                                                       { "--interval", "3" }, { "--error-file", "" }, { "--error-status", "00040001" }, { "--slow", "0" } };
             for (int i = 0; i + 1 < args.Length; i += 2) opt[args[i]] = args[i + 1];
             if (!opt.ContainsKey("--pc-port") || !opt.ContainsKey("--out"))
             {
-                Console.WriteLine("usage: MobileDevice.exe --pc-port <PORT> --out <folder> [--password pw] [--name n] [--mac 12hex] [--error-file name] [--error-status hex] [--interval s]");
+                Console.WriteLine("usage: MobileDevice.exe --pc-port <PORT> --out <folder> [--password pw] [--name n] [--mac 12hex] [--error-file name] [--error-status hex] [--interval s] [--slow ms-per-packet]");
                 return 1;
             }
             Directory.CreateDirectory(opt["--out"]);
@@ -66,7 +66,7 @@ namespace ScanToOffice.Stubs
                 Console.WriteLine("accepted");
                 try
                 {
-                    while (ReceiveFile(ns, opt["--out"], opt["--error-file"], Convert.ToUInt32(opt["--error-status"], 16))) { }
+                    while (ReceiveFile(ns, opt["--out"], opt["--error-file"], Convert.ToUInt32(opt["--error-status"], 16), int.Parse(opt["--slow"]))) { }
                 }
                 catch (IOException) { }
                 Console.WriteLine("disconnected");
@@ -111,7 +111,7 @@ namespace ScanToOffice.Stubs
         }
 
         /// <summary>One file: SFN -> AFN, then SFD packets -> AFD. False when the PC closed the connection.</summary>
-        private static bool ReceiveFile(NetworkStream ns, string outDir, string errorFile, uint errorStatus)
+        private static bool ReceiveFile(NetworkStream ns, string outDir, string errorFile, uint errorStatus, int slow)
         {
             byte[] sfn = ReadExactly(ns, 20);
             if (sfn == null) return false;
@@ -129,6 +129,7 @@ namespace ScanToOffice.Stubs
                 uint sendStatus;
                 do
                 {
+                    Thread.Sleep(slow);
                     byte[] sfd = ReadExactly(ns, 24);
                     if (sfd == null) return false;
                     sendStatus = BigEndian(sfd, 8);
