@@ -81,7 +81,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             Array.Reverse(this.header.Port2);
             string hdrWord = "";
             // The MAC is read as hex pairs with no separators, for example "0011AABBCCDD". Only
-            // MAC_LEN pairs are read, and a shorter string makes Substring throw.
+            // MacAddressLength pairs are read, and a shorter string makes Substring throw.
             for (int a = 0; a < 8; a++)
             {
                 if (a >= Def.MacAddressLength)
