@@ -13,18 +13,13 @@ namespace ScanToOffice.Tests
 
         private static string Job(Proc run, params string[] files)
         {
-            string job = Path.Combine(run.Home, "job.ini");
-            File.WriteAllText(job, "[INFO]\r\nApplication=Raku2\r\n[FILES]\r\nFileCount=" + files.Length + "\r\n"
-                + string.Concat(files.Select((f, i) => "File" + (i + 1) + "=" + f + "\r\n")));
-            return job;
+            return TestHome.JobIni(run.Home, files);
         }
 
         private static string Scan(Proc run, string name, int size)
         {
             string path = Path.Combine(run.Home, name);
-            byte[] data = new byte[size];
-            new System.Random(size).NextBytes(data);
-            File.WriteAllBytes(path, data);
+            TestHome.RandomFile(path, size);
             return path;
         }
 

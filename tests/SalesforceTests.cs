@@ -41,14 +41,6 @@ namespace ScanToOffice.Tests
             return Ui.Run(() => BaseController.Create(request).Run());
         }
 
-        private static byte[] Bytes(string path, int size)
-        {
-            var data = new byte[size];
-            new Random(size).NextBytes(data);
-            File.WriteAllBytes(path, data);
-            return data;
-        }
-
         [Fact]
         public void ExampleLogsInDescribesSearchesUploadsAndLogsOut()
         {
@@ -58,7 +50,7 @@ namespace ScanToOffice.Tests
                 Process stub = StartStub(run, created);
                 AutoCloseSetting(Path.Combine(run.Home, ".config"));
                 string doc1 = Path.Combine(run.Home, "doc1.pdf"), doc2 = Path.Combine(run.Home, "doc2.pdf");
-                byte[] data1 = Bytes(doc1, 300000), data2 = Bytes(doc2, 100000);
+                byte[] data1 = TestHome.RandomFile(doc1, 300000), data2 = TestHome.RandomFile(doc2, 100000);
 
                 Process example = run.Start(ExampleExe, "user@example.com", "Secret1", "TOK123", "Account", "acme", doc1, doc2);
                 Assert.True(example.WaitForExit(90000), run.Output(example));
@@ -117,7 +109,7 @@ namespace ScanToOffice.Tests
                 Process stub = StartStub(run, created);
                 Assert.Equal(0, Request("Login", "Username", "user@example.com", "Password", "Secret1", "SecurityToken", "TOK123").ParamTable["Code"]);
                 string doc = Path.Combine(run.Home, "doc.pdf");
-                byte[] data = Bytes(doc, 50000);
+                byte[] data = TestHome.RandomFile(doc, 50000);
                 var files = new List<ChatterInfo>
                 {
                     new ChatterInfo { AddressID = "001000000000001AAA", FilePath = doc, SaveName = "doc.pdf", Message = "m", Description = "", Method = 0 },

@@ -55,16 +55,13 @@ namespace ScanToOffice.Tests
 
         private string JobFile(params string[] files)
         {
-            string job = Path.Combine(dir, "job.ini");
-            File.WriteAllText(job, "[INFO]\r\nApplication=Raku2\r\nLaunchMode=0\r\n[FILES]\r\nFileCount=" + files.Length + "\r\n"
-                + string.Concat(files.Select((f, i) => "File" + (i + 1) + "=" + f + "\r\n")));
-            return job;
+            return TestHome.JobIni(dir, files);
         }
 
         private string DataFile(string name, int size)
         {
             string path = Path.Combine(dir, name);
-            File.WriteAllBytes(path, new byte[size]);
+            TestHome.RandomFile(path, size);
             return path;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +19,24 @@ namespace ScanToOffice.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dir);
             Assert.Equal(dir, Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
             return dir;
+        }
+
+        /// <summary>A scanner host's job file (Application Raku2) in the folder, naming the files.</summary>
+        public static string JobIni(string dir, params string[] files)
+        {
+            string job = Path.Combine(dir, "job.ini");
+            File.WriteAllText(job, "[INFO]\r\nApplication=Raku2\r\n[FILES]\r\nFileCount=" + files.Length + "\r\n"
+                + string.Concat(files.Select((f, i) => "File" + (i + 1) + "=" + f + "\r\n")));
+            return job;
+        }
+
+        /// <summary>Writes a file of that many random bytes and returns them.</summary>
+        public static byte[] RandomFile(string path, int size)
+        {
+            byte[] data = new byte[size];
+            new Random(size).NextBytes(data);
+            File.WriteAllBytes(path, data);
+            return data;
         }
     }
 }

@@ -63,7 +63,7 @@ namespace ScanToOffice.Stubs
                     Fault f = e as Fault ?? new Fault("UNKNOWN_EXCEPTION", e.Message);
                     Console.WriteLine("fault " + f.Code + " " + (e.InnerException ?? e).Message);
                     response = Envelope("<soapenv:Fault><faultcode xmlns:sf=\"urn:fault.enterprise.soap.sforce.com\">sf:" + f.Code
-                        + "</faultcode><faultstring>" + SecurityElementEscape(f.Code + ": " + f.Message) + "</faultstring></soapenv:Fault>");
+                        + "</faultcode><faultstring>" + System.Security.SecurityElement.Escape(f.Code + ": " + f.Message) + "</faultstring></soapenv:Fault>");
                     context.Response.StatusCode = 500;
                 }
                 byte[] bytes = Encoding.UTF8.GetBytes(response);
@@ -227,11 +227,6 @@ namespace ScanToOffice.Stubs
         private static string Envelope(string body)
         {
             return "<?xml version=\"1.0\" encoding=\"UTF-8\"?><soapenv:Envelope xmlns:soapenv=\"" + SoapNs + "\"><soapenv:Body>" + body + "</soapenv:Body></soapenv:Envelope>";
-        }
-
-        private static string SecurityElementEscape(string s)
-        {
-            return System.Security.SecurityElement.Escape(s);
         }
 
         /// <summary>The Where clause: terms "Object.Field Like '%x%'" or "Object.Field='x'" joined by And, Or and brackets.</summary>
