@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 using STOAccountInfo.Controller;
 using ScanToSFUpload.Controller;
 using ScanToSFUpload.Data;
@@ -36,10 +38,14 @@ namespace ScanToOffice.Example
                 return code;
             }
 
+            // As on the host's UI thread: the SOAP client's Completed events come back on this thread.
+            // Set here, so that the account's save and read need no display.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             ResponseParam response = Run("Login", "Username", user, "Password", password, "SecurityToken", token);
             if (Code(response) != 0) return Code(response);
 
             response = Run("Describe");
+            if (Code(response) != 0) return Code(response);
             Console.WriteLine("  ChatterEnabled {0}", response.ParamTable["ChatterEnabled"]);
             foreach (ColumnSettings columns in (List<ColumnSettings>)response.ParamTable["LabelList"] ?? new List<ColumnSettings>())
             {

@@ -18,7 +18,12 @@ namespace ScanToOffice.Tests
 
         static Ui()
         {
-            Thread thread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+            Thread thread = new Thread(() =>
+            {
+                // As on the host's UI thread: the SOAP client's Completed events come back on this thread.
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (Action a in work.GetConsumingEnumerable()) a();
+            });
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
