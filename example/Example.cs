@@ -22,6 +22,11 @@ namespace ScanToOffice.Example
         [STAThread]
         private static int Main(string[] args)
         {
+            // Started as a Windows Forms host starts (as ScanToMobile and ScanToMobileTrans do), with the
+            // context of its UI thread: the SOAP client's Completed events come back on this thread.
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             if (args.Length < 3)
             {
                 Console.WriteLine("usage: Example.exe user password token [object word file1 file2]");
@@ -38,9 +43,6 @@ namespace ScanToOffice.Example
                 return code;
             }
 
-            // As on the host's UI thread: the SOAP client's Completed events come back on this thread.
-            // Set here, so that the account's save and read need no display.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             ResponseParam response = Run("Login", "Username", user, "Password", password, "SecurityToken", token);
             if (Code(response) != 0) return Code(response);
 

@@ -20,7 +20,9 @@ namespace ScanToOffice.Tests
         {
             Thread thread = new Thread(() =>
             {
-                // As on the host's UI thread: the SOAP client's Completed events come back on this thread.
+                // As the host's UI thread starts: the SOAP client's Completed events come back on this thread.
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 foreach (Action a in work.GetConsumingEnumerable()) a();
             });
