@@ -24,6 +24,8 @@ namespace ScanToOffice.Example
         {
             // Started as a Windows Forms host starts (as ScanToMobile and ScanToMobileTrans do), with the
             // context of its UI thread: the SOAP client's Completed events come back on this thread.
+            // Under Mono, EnableVisualStyles also opens the display before System.Drawing first opens and
+            // closes its own, which a fresh Xvfb would answer with a reset ("Could not open display").
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());

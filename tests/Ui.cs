@@ -21,6 +21,7 @@ namespace ScanToOffice.Tests
             Thread thread = new Thread(() =>
             {
                 // As the host's UI thread starts: the SOAP client's Completed events come back on this thread.
+                // EnableVisualStyles first, so that Mono opens the display before System.Drawing (see Example.Main).
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
