@@ -2,9 +2,13 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
+using System.Windows.Forms;
 using TELDANEX.DORBETRA.Image.ScanToOffice.ScantoMobileRemote;
+using TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans;
+using TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network;
 using Xunit;
 using R = TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.Properties.Resources;
 
@@ -76,6 +80,55 @@ namespace ScanToOffice.Tests
             }
         }
     
+
+        [Fact]
+        public void ARefusedConnectLeavesNoSocketOpen()
+        {
+            int port;
+            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Action refused = () => Assert.Throws<SocketException>(() => new TcpConnect().Connect("127.0.0.1", port, 5000));
+            refused();                          // the runtime opens its own socket machinery once
+            int before = Directory.GetFiles("/proc/self/fd").Length;
+            for (int i = 0; i < 10; i++) refused();
+            Assert.True(Directory.GetFiles("/proc/self/fd").Length - before < 5, "refused connects left their sockets open");
+        }
+
+        /// <summary>The error list as the main form makes it, closed with a given reason.</summary>
+        private sealed class ErrorList : ErrorListForm
+        {
+            public ErrorList() : base(new System.Collections.Generic.List<ErrFileInfo>(), "") { }
+
+            public bool Closes(CloseReason reason)
+            {
+                var e = new FormClosingEventArgs(reason, false);
+                OnFormClosing(e);
+                return !e.Cancel;
+            }
+        }
+
+        [Fact]
+        public void TheErrorListOnlyHidesOnTheUsersCloseAndLetsShutdownThrough()
+        {
+            Ui.Run(() =>
+            {
+                var list = new ErrorList();
+                try
+                {
+                    Assert.False(list.Closes(CloseReason.UserClosing));
+                    Assert.False(list.Visible);
+                    Assert.True(list.Closes(CloseReason.WindowsShutDown));
+                }
+                finally
+                {
+                    list.Dispose();
+                    Application.DoEvents();     // Mono takes the window off the display only here
+                }
+                return 0;
+            });
+        }
 
         [Fact]
         public void TrayMenuShowsTheVersionAndEndDeletesTheSentFiles()

@@ -375,6 +375,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// </summary>
         private NetworkStream ns = null;
 
+        /// <summary>
+        /// ResetTcpの排他用。ワーカースレッドと監視スレッドの両方から呼ばれる
+        /// </summary>
+        private readonly object syncObj_Tcp = new object();
+
         #endregion
         #region イベントメソッド
 
@@ -579,10 +584,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     TcpSendACDDataWithOK(ns);
                     Util.writeTraceLog("TcpSendACDDataWithOK End", client.RemoteEndPoint.ToString());
                 }
-                catch (SocketException sockEx)
+                catch (Exception sockEx) when (sockEx is SocketException || sockEx is IOException)
                 {
                     // A view that is not displayed has its count taken back from the main form
-                    // before the exception is passed on.
+                    // before the exception is passed on. The stream's write reports a socket
+                    // error as an IOException, so that is caught too.
                     if (IsDisplaying == false)
                     {
                         formMainAddress.DecDispViewCnt();
@@ -1050,9 +1056,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 Util.writeWarningLog("\t" + ipAddress + " InnerType = " + inEx.GetType().ToString(), "");
                 if (inEx is FileNotFoundException)
                 {
-                    Util.writeWarningLog("\t" + ipAddress + " " + ((FileNotFoundException)e).FileName, "");
+                    Util.writeWarningLog("\t" + ipAddress + " " + ((FileNotFoundException)inEx).FileName, "");
                 }
-                Util.writeWarningLog("\t" + ipAddress + " " + e.Message, "");
+                Util.writeWarningLog("\t" + ipAddress + " " + inEx.Message, "");
                 inEx = inEx.InnerException;
             }
         }
@@ -1640,22 +1646,26 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         {
             // The stream is closed before the socket. Both are nulled, which lets SetNetworkObject
             // accept the next connection and lets TcpCheck see the disconnect. It is called from
-            // the worker and monitor threads as well.
-            if (ns !=  null)
+            // the worker and monitor threads as well, so the check and the clear are made under
+            // one lock.
+            lock (syncObj_Tcp)
             {
-                ns.Close();
-                ns = null;
-            }
-            if (client != null)
-            {
-                // Shutdown throws on a socket that is not connected, so it is called only while
-                // connected.
-                if (client.Connected == true)
+                if (ns !=  null)
                 {
-                    client.Shutdown(SocketShutdown.Both);
+                    ns.Close();
+                    ns = null;
                 }
-                client.Close();
-                client = null;
+                if (client != null)
+                {
+                    // Shutdown throws on a socket that is not connected, so it is called only while
+                    // connected.
+                    if (client.Connected == true)
+                    {
+                        client.Shutdown(SocketShutdown.Both);
+                    }
+                    client.Close();
+                    client = null;
+                }
             }
         }
         #endregion

@@ -148,24 +148,27 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     initFile = Path.GetFileName(dlgSave.FileName);
                     // false overwrites an existing file rather than appending; the dialog has
                     // already asked before overwriting.
-                    StreamWriter sr = new StreamWriter(dlgSave.FileName, false);
-                    for (int i = 0; i < listErrView.Items.Count; i++)
+                    // using closes the file on a failed write too, so it is not left locked.
+                    using (StreamWriter sr = new StreamWriter(dlgSave.FileName, false))
                     {
-                        ListViewItem item = listErrView.Items[i];
-                        System.String strOutput = System.String.Empty;
-                        // SubItems always holds at least the item text itself, so each line gets
-                        // at least one tab and the trim below never runs on an empty string.
-                        for (int j = 0; j < item.SubItems.Count; j++)
+                        for (int i = 0; i < listErrView.Items.Count; i++)
                         {
-                            ListViewItem.ListViewSubItem subitem = item.SubItems[j];
-                            strOutput = strOutput + subitem.Text + TAB;
+                            ListViewItem item = listErrView.Items[i];
+                            System.String strOutput = System.String.Empty;
+                            // SubItems always holds at least the item text itself, so each line gets
+                            // at least one tab and the trim below never runs on an empty string.
+                            for (int j = 0; j < item.SubItems.Count; j++)
+                            {
+                                ListViewItem.ListViewSubItem subitem = item.SubItems[j];
+                                strOutput = strOutput + subitem.Text + TAB;
+                            }
+                            // Drops the trailing tab, e.g. "dev1\tscan01.pdf\t" becomes
+                            // "dev1\tscan01.pdf".
+                            strOutput = strOutput.Substring(0, strOutput.Length - 1);
+                            sr.WriteLine(strOutput);
                         }
-                        // Drops the trailing tab, e.g. "dev1\tscan01.pdf\t" becomes
-                        // "dev1\tscan01.pdf".
-                        strOutput = strOutput.Substring(0, strOutput.Length - 1);
-                        sr.WriteLine(strOutput);
+                        sr.Close();
                     }
-                    sr.Close();
                 }
             }
             catch (Exception ex)
@@ -200,7 +203,12 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <param name="e">closed contents</param>
         private void ErrorListForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Cancelling the close keeps this instance alive for reuse through setErrorList.
+            // A close by the application or by Windows (shutdown, logoff) goes through.
+            if (e.CloseReason != CloseReason.UserClosing)
+            {
+                return;
+            }
+            // Cancelling the user's close keeps this instance alive for reuse through setErrorList.
             this.Hide();
             e.Cancel = true;
         }

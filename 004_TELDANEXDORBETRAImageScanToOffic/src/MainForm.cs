@@ -2160,6 +2160,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                         SetVisibleContextMenu(false);
                         DispMessageBox(displaymsg);
                         SetVisibleContextMenu(true);
+                        // The thread ends by itself: the reference is cleared so that Refresh can
+                        // start a new one.
+                        TcpListenerThread = null;
                         break; // スレッド終了
                     }
 
@@ -2258,6 +2261,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                         SetVisibleContextMenu(false);
                         DispMessageBox(displaymsg);
                         SetVisibleContextMenu(true);
+                        TcpListenerThread = null;
                         break;  // スレッド終了
                     }
 
@@ -2284,6 +2288,8 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         private void AnalyzeSCDData(Object o)
         {
             Util.writeTraceLog("AnalyzeSCDData Start", "");
+            // Set once the socket belongs to a device view; a refused connection is closed below.
+            bool isHandedOver = false;
 
             try
             {
@@ -2481,12 +2487,16 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                         // also end up on the UI thread.
                         dispDeviceView.ehRedraw += new DeviceViewForm.RedrawEventHandler(OnRedraw);
                         checkDeviceInfo.DeviceViewAddress = dispDeviceView;
-                        deviceInfoList.Add(checkDeviceInfo);
+                        lock (syncObj_DeviceInfoList)
+                        {
+                            deviceInfoList.Add(checkDeviceInfo);
+                        }
                     }
 
                     checkDeviceInfo.Name = receivedData.DeviceName;
                     // The accepted socket and stream now belong to the view. This thread returns
                     // without closing them.
+                    isHandedOver = true;
                     checkDeviceInfo.DeviceViewAddress.SetNetworkObject(socket,
                                                                         ns,
                                                                         1,
@@ -2544,6 +2554,13 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                         SetEnableSetting(true);
                     }
                     SetEnableEnd(true);
+                }
+            }
+            finally
+            {
+                if (isHandedOver == false)
+                {
+                    ((Socket)o).Close();
                 }
             }
 
@@ -3284,7 +3301,8 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             try
             {
                 int hWnd_Act = GetWindowThreadProcessId(GetForegroundWindow(), IntPtr.Zero);
-                int thisHandle = Thread.CurrentThread.ManagedThreadId;
+                // The OS thread id, which GetWindowThreadProcessId and AttachThreadInput use.
+                int thisHandle = AppDomain.GetCurrentThreadId();
 
                 if (hWnd_Act == thisHandle)
                 {
@@ -3964,9 +3982,13 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     this.Size = Settings.Default.FormSize;
                     this.Location = Settings.Default.FormLocation;
 
+                    g.Dispose();
+                    work.Dispose();
                     return;
                 }
             }
+            g.Dispose();
+            work.Dispose();
 
             // フォームが完全にモニタに表示されていない場合は、デフォルトの画面位置で表示
             this.StartPosition = FormStartPosition.CenterScreen;
@@ -4320,6 +4342,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <param name="filelist">通知ファイルリスト</param>
         private bool On_NotifyFileList(ArrayList filelist)
         {
+            // The lists are also walked by the UI thread, so they are changed only there.
+            if (this.InvokeRequired)
+            {
+                return (bool)this.Invoke(new RemoteObjectClass.NotifyFileListHandler(On_NotifyFileList), filelist);
+            }
             Util.writeTraceLog("On_NotifyFileList Start", "");
             try
             {

@@ -212,10 +212,12 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common
 				RegistryKey	regKey = regKeyCurrentUser.OpenSubKey( inRegKey, false );
 
 				// A missing key leaves regKey null and a missing value makes GetValue return null;
-				// both throw here and end up as a null result, the same as an unreadable entry.
-				strValue = regKey.GetValue( inRegName ).ToString();
-
+				// both throw here and end up as a null result, the same as an unreadable entry. The
+				// key is closed before the value is read out, so a missing value leaves it closed too.
+				object	regValue = regKey.GetValue( inRegName );
 				regKey.Close();
+				strValue = regValue.ToString();
+
 				return	strValue;
 			}
 			catch( Exception )

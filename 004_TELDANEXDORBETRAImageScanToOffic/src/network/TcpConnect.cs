@@ -16,6 +16,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network {
         private ManualResetEvent _evConnect = new ManualResetEvent(false);
         private Exception _connEx;
         /// <summary>
+        /// The client of the Connect call now waiting. A late callback of an earlier, timed-out
+        /// call sees another client here and leaves the event and _connEx alone.
+        /// </summary>
+        private TcpClient _client;
+        /// <summary>
         /// Serialises Connect calls on one instance, because the event and _connEx are shared per
         /// instance rather than per connection.
         /// </summary>
@@ -32,21 +37,30 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network {
         private void ConnectCallBack(IAsyncResult ar) {
             // Runs on a thread-pool thread once BeginConnect completes, including when the attempt
             // fails or the socket has already been closed.
+            // AsyncState is the TcpClient that Connect passed to BeginConnect.
+            TcpClient client = ar.AsyncState as TcpClient;
+            Exception connEx = null;
             try {
-                // AsyncState is the TcpClient that Connect passed to BeginConnect.
-                TcpClient client = ar.AsyncState as TcpClient;
                 // After a timeout, Connect closes the client and Client becomes null, so
                 // EndConnect is skipped for a connection already abandoned.
                 if (client.Client != null) {
                     client.EndConnect(ar);
                 }
+            } catch (SocketException ex) {
+                // The connect's own error (refused, unreachable) goes to the waiting Connect.
+                connEx = ex;
             } catch {
                 // SocketExceptionが発生した後に
                 // EndConnectメソッド経由してObjectDispose Exceptionが発生するための対策
             } finally {
                 // Set in finally so the waiting Connect wakes on success and failure alike.
                 // Without it, every failure would only end at the full timeout.
-                _evConnect.Set();
+                lock (_evConnect) {
+                    if (client == _client) {
+                        _connEx = connEx;
+                        _evConnect.Set();
+                    }
+                }
             }
         }
         #endregion
@@ -64,12 +78,15 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network {
         ///          TcpClientクラスはTimeoutプロパティはサポートしないため、別途実装する</remarks>
         public TcpClient Connect(string host, int portNo, int timeoutMSec) {
             lock (syncObject) {
-                // Clears any signal left from an earlier call. Otherwise WaitOne would return at
-                // once, before this connection completes.
-                _evConnect.Reset();
-                _connEx = null;
                 // A new client is made per call. On success the caller owns it and must close it.
                 TcpClient client = new TcpClient();
+                // Clears any signal left from an earlier call. Otherwise WaitOne would return at
+                // once, before this connection completes.
+                lock (_evConnect) {
+                    _client = client;
+                    _evConnect.Reset();
+                    _connEx = null;
+                }
                 // Must be set before BeginConnect, since socket options that affect binding have
                 // no effect once the socket is bound.
                 client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
@@ -79,11 +96,13 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network {
                 // 非同期接続（通信完了までブロック。wait）
                 if (_evConnect.WaitOne(timeoutMSec, false)) {
                     // Success here only means the callback finished. Connected is checked next
-                    // because a swallowed EndConnect failure also signals the event.
+                    // because a swallowed EndConnect failure also signals the event. A failed
+                    // client is closed before the throw.
                     if (_connEx == null) {
                         // 接続OK
                         if (client.Connected == false) {
                             // 接続されていない場合は接続拒否として扱う
+                            client.Close();
                             throw new SocketException((int)SocketError.ConnectionRefused);
                         } else {
                             // Only returned path; every other branch throws a SocketException or
@@ -92,6 +111,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network {
                         }
                     } else {
                         // Rethrowing this way resets the exception's stack trace to this line.
+                        client.Close();
                         throw _connEx;
                     }
                 } else {
