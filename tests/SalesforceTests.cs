@@ -17,20 +17,20 @@ namespace ScanToOffice.Tests
         private static readonly string StubExe = Path.Combine(Root, "stubs", "salesforce", "bin", "Debug", "net48", "SalesforceStub.exe");
         private static readonly string ExampleExe = Path.Combine(Root, "example", "bin", "Debug", "net48", "Example.exe");
 
-        private static Process StartStub(Proc run, string created)
+        private static Process StartStub(Proc run, string created, string pageSize = "2", string stallQueryMore = "0")
         {
-            Process stub = run.Start(StubExe, "--port", "58089", "--out", created, "--page-size", "2");
+            Process stub = run.Start(StubExe, "--port", "58089", "--out", created, "--page-size", pageSize, "--stall-query-more", stallQueryMore);
             run.WaitOutput(stub, "listening");
             return stub;
         }
 
         /// <summary>UserSetting.xml with the upload dialog closing by itself.</summary>
-        private static void AutoCloseSetting(string appData)
+        private static void AutoCloseSetting(string appData, string timeout = "30000")
         {
             string dir = Path.Combine(appData, "TELDANEX", "ScanToOffice", "ScanToSF");
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "UserSetting.xml"), "<configuration><connect><add key=\"addTimeOut\" value=\"600000\" />"
-                + "<add key=\"timeOut\" value=\"30000\" /></connect><uploadView><add key=\"autoCloseAfterUpload\" value=\"1\" /></uploadView></configuration>");
+                + "<add key=\"timeOut\" value=\"" + timeout + "\" /></connect><uploadView><add key=\"autoCloseAfterUpload\" value=\"1\" /></uploadView></configuration>");
         }
 
         private static ResponseParam Request(string type, params object[] keysAndValues)
@@ -88,6 +88,20 @@ namespace ScanToOffice.Tests
                 Assert.Equal(0, response.ParamTable["Code"]);
                 Assert.Equal(45000, GlobalInfo.Timeout);
                 Assert.Equal("005000000000001AAA", GlobalInfo.UserId);
+            }
+        }
+
+        [Fact]
+        public void ASearchWhoseLaterPageNeverComesTimesOut()
+        {
+            using (var run = new Proc())
+            {
+                // One record a page: "acme" finds three, and the second queryMore gets no answer.
+                StartStub(run, Path.Combine(run.Home, "created"), "1", "2");
+                AutoCloseSetting(Path.Combine(run.Home, ".config"), "3000");
+                Process example = run.Start(ExampleExe, "user@example.com", "Secret1", "TOK123", "Account", "acme", "a.pdf", "b.pdf");
+                Assert.True(example.WaitForExit(60000), run.Output(example));
+                Assert.Contains("Search: Code " + CommonConst.RC_CLIENT_TIMEOUT, run.Output(example));
             }
         }
 

@@ -29,19 +29,23 @@ namespace ScanToOffice.Stubs
         private static readonly Dictionary<string, string> sessions = new Dictionary<string, string>();
         private static readonly Dictionary<string, List<sObject>> locators = new Dictionary<string, List<sObject>>();
         private static int nextId = 1;
+        private static int stallQueryMore, queryMoreCount;
+        private static bool stalling;
+        private static readonly List<HttpListenerContext> stalled = new List<HttpListenerContext>();
 
         private static int Main(string[] args)
         {
-            var opt = new Dictionary<string, string> { { "--data", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.xml") }, { "--page-size", "200" } };
+            var opt = new Dictionary<string, string> { { "--data", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.xml") }, { "--page-size", "200" }, { "--stall-query-more", "0" } };
             for (int i = 0; i + 1 < args.Length; i += 2) opt[args[i]] = args[i + 1];
             if (!opt.ContainsKey("--port") || !opt.ContainsKey("--out"))
             {
-                Console.WriteLine("usage: SalesforceStub.exe --port <port> --out <folder> [--data data.xml] [--page-size n]");
+                Console.WriteLine("usage: SalesforceStub.exe --port <port> --out <folder> [--data data.xml] [--page-size n] [--stall-query-more n]");
                 return 1;
             }
             data = XElement.Load(opt["--data"]);
             outDir = opt["--out"];
             pageSize = int.Parse(opt["--page-size"]);
+            stallQueryMore = int.Parse(opt["--stall-query-more"]);
             Directory.CreateDirectory(outDir);
             string prefix = "http://127.0.0.1:" + opt["--port"] + "/";
             serverUrl = prefix + "services/Soap/c/20.0";
@@ -69,6 +73,15 @@ namespace ScanToOffice.Stubs
                 byte[] bytes = Encoding.UTF8.GetBytes(response);
                 context.Response.ContentType = "text/xml; charset=utf-8";
                 context.Response.ContentLength64 = bytes.Length;
+                if (stalling)
+                {
+                    // The headers and half of the answer go out; the rest never comes.
+                    stalling = false;
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length / 2);
+                    context.Response.OutputStream.Flush();
+                    stalled.Add(context);
+                    continue;
+                }
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
             }
@@ -103,6 +116,8 @@ namespace ScanToOffice.Stubs
                 case "describeSObjects": return Respond(op, call.Elements(XName.Get("sObjectType", Ns)).Select(e => (object)Describe(e.Value)).ToArray());
                 case "query": return Respond(op, Page(Query(Arg(call, "queryString"))));
                 case "queryMore":
+                    // With --stall-query-more n, the nth queryMore and those after it are never answered in full.
+                    stalling = stallQueryMore > 0 && ++queryMoreCount >= stallQueryMore;
                     List<sObject> rest;
                     if (!locators.TryGetValue(Arg(call, "queryLocator"), out rest)) throw new Fault("INVALID_QUERY_LOCATOR", "invalid query locator");
                     locators.Remove(Arg(call, "queryLocator"));

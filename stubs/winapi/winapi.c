@@ -218,6 +218,6 @@ int AttachThreadInput(int from, int to, int attach) { return 0; }
 void *GetSystemMenu(void *hwnd, intptr_t revert) { return NULL; }
 unsigned int RemoveMenu(void *menu, unsigned int pos, unsigned int flags) { return 0; }
 int DrawMenuBar(void *hwnd) { return 0; }
-int EnableMenuItem(void *menu, unsigned int id, uint64_t flags) { return -1; }
+int EnableMenuItem(void *menu, unsigned int id, unsigned int flags) { return -1; }
 int WTSRegisterSessionNotification(void *hwnd, int flags) { return 1; }
 int WTSUnRegisterSessionNotification(void *hwnd) { return 1; }

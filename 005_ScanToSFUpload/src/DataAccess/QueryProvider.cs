@@ -155,8 +155,10 @@ namespace ScanToSFUpload.DataAccess
                 message = string.Format("Start:QueryProvider::queryMoreAsync " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
                 LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
 
-                // The queryMore handler stays attached for the next page.
+                // The queryMore handler stays attached for the next page, which gets its own
+                // timeout.
                 SforceProxy.GetInstance().queryMoreAsync(e.Result.queryLocator);
+                StartTimer(GlobalInfo.Timeout);
             }
         }
 

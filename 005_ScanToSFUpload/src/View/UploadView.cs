@@ -29,11 +29,11 @@ namespace ScanToSFUpload.View
         /// <summary>
         /// システムメニュ有効用パラメータ.
         /// </summary>
-        private const ulong MF_ENABLED = 0;
+        private const uint MF_ENABLED = 0;
         /// <summary>
         /// システムメニュ無効用パラメータ.
         /// </summary>
-        private const ulong MF_GRAYED = 1;
+        private const uint MF_GRAYED = 1;
         /// <summary>
         /// ContentType:ContentPost.
         /// </summary>
@@ -145,7 +145,7 @@ namespace ScanToSFUpload.View
         /// <param name="uEnable">uEnable.</param>
         /// <returns>int.</returns>
         [DllImport("user32.dll")]
-        private static extern int EnableMenuItem(IntPtr hMenu, uint uIDEnableItem, ulong uEnable);
+        private static extern int EnableMenuItem(IntPtr hMenu, uint uIDEnableItem, uint uEnable);
 
         /// <summary>
         /// 画面-ファイル送信画面.
@@ -402,9 +402,9 @@ namespace ScanToSFUpload.View
                     this.CalculateTime(this.totalSize, this.chatterInfoList.Count) * PROGRESS_STEP / TIMER_INTERVAL;
                 if (this.currentChatterIdx > 0)
                 {
-                    // When resuming at startIdx, the overall bar starts from the bytes already
-                    // sent. That estimate uses a count of 1.
-                    this.progressAll.Value = this.CalculateTime(this.currentSize, 1) * PROGRESS_STEP / TIMER_INTERVAL;
+                    // When resuming at startIdx, the overall bar starts from the bytes and the
+                    // number of files already sent, as it is set after each completed file.
+                    this.progressAll.Value = this.CalculateTime(this.currentSize, this.currentChatterIdx) * PROGRESS_STEP / TIMER_INTERVAL;
                 }
 
                 this.ShowNext();
