@@ -136,26 +136,26 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                 return;
             }
 
-            //checkLogSize
-            checkLog();
-
             try
             {
                 // The blank prefix differs by level so that level name plus blanks is always 11
                 // characters: Error+6, Warning+4, Information+0, Verbose+4.
                 string trace_msg;
                 //Make Text(ErrorLevel XX:XX:XX.XXX ID TEXT)
-                trace_msg = Blank6 + CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                DateTime now = DateTime.Now;
+                trace_msg = Blank6 + CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                 //with exclusive control
                 lock (thisLock)
                 {
+                    //checkLogSize
+                    checkLog();
                     // Flushing after every entry keeps the file length current for checkLog and
                     // keeps the entry if the process ends abruptly.
                     appTrace.TraceEvent(TraceEventType.Error, count, trace_msg);
                     appTrace.Flush();
+                    //addID
+                    count++;
                 }
-                //addID
-                count++;
             }
             catch
             {
@@ -176,24 +176,24 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                 return;
             }
 
-            //checkLogSize
-            checkLog();
-
             try
             {
                 string trace_msg;
                 //Make Text(ErrorLevel XX:XX:XX.XXX ID TEXT)
-                trace_msg = Blank4 + CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                DateTime now = DateTime.Now;
+                trace_msg = Blank4 + CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                 //with exclusive control
                 lock (thisLock)
                 {
+                    //checkLogSize
+                    checkLog();
                     appTrace.TraceEvent(TraceEventType.Warning, count, trace_msg);
                     appTrace.Flush();
-                }
-                //addID
-                if ((int)LOG_LEVEL_ERROR < Loglevel)
-                {
-                    count++;
+                    //addID
+                    if ((int)LOG_LEVEL_ERROR < Loglevel)
+                    {
+                        count++;
+                    }
                 }
             }
             catch
@@ -215,24 +215,24 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                 return;
             }
 
-            //checkLogSize
-            checkLog();
-
             try
             {
                 string trace_msg;
                 //Make Text(ErrorLevel XX:XX:XX.XXX ID TEXT)
-                trace_msg = CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                DateTime now = DateTime.Now;
+                trace_msg = CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                 //with exclusive control
                 lock (thisLock)
                 {
+                    //checkLogSize
+                    checkLog();
                     appTrace.TraceEvent(TraceEventType.Information, count, trace_msg);
                     appTrace.Flush();
-                }
-                //addID
-                if ((int)LOG_LEVEL_WORNING < Loglevel)
-                {
-                    count++;
+                    //addID
+                    if ((int)LOG_LEVEL_WORNING < Loglevel)
+                    {
+                        count++;
+                    }
                 }
             }
             catch
@@ -253,24 +253,24 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                 return;
             }
 
-            //checkLogSize
-            checkLog();
-
             try
             {
                 string trace_msg;
                 //Make Text(ErrorLevel XX:XX:XX.XXX ID TEXT)
-                trace_msg = Blank4 + CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                DateTime now = DateTime.Now;
+                trace_msg = Blank4 + CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                 //with exclusive control
                 lock (thisLock)
                 {
+                    //checkLogSize
+                    checkLog();
                     appTrace.TraceEvent(TraceEventType.Verbose, count, trace_msg);
                     appTrace.Flush();
-                }
-                //addID
-                if ((int)LOG_LEVEL_INFORMATION < Loglevel)
-                {
-                    count++;
+                    //addID
+                    if ((int)LOG_LEVEL_INFORMATION < Loglevel)
+                    {
+                        count++;
+                    }
                 }
             }
             catch

@@ -523,17 +523,19 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         public bool execConnection()
         {
             DialogResult drProc;
+            MessageBoxForm messageBoxForm = null;
+            BasicConfigForm basicConfigForm = null;
             try
             {
                 Utility.writeTraceLog("ScanToMobileExec(execConnection) Start", string.Empty);
                 // 基本設定確認
                 if (this.isBasicConfigSet() == false)
                 {
-                    MessageBoxForm messageBoxForm = new MessageBoxForm(SystemIcons.Information,
+                    messageBoxForm = new MessageBoxForm(SystemIcons.Information,
                                             TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_DLGMSG_01);
                     Utility.writeInformationLog("Display message", "\"" +
                         TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_DLGMSG_01 + "\"");
-                    BasicConfigForm basicConfigForm = new BasicConfigForm();
+                    basicConfigForm = new BasicConfigForm();
 
                     if (callApp == ScanToMobileMain.CallApp.Organizer)
                     {
@@ -613,6 +615,18 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 string strMsg = e.GetType().FullName + COLON + e.Message;
                 Utility.writeErrorLog(string.Empty, strMsg);
                 return false;
+            }
+            finally
+            {
+                // 表示したダイアログを破棄する
+                if (messageBoxForm != null)
+                {
+                    messageBoxForm.Dispose();
+                }
+                if (basicConfigForm != null)
+                {
+                    basicConfigForm.Dispose();
+                }
             }
         }
         /// <summary>
@@ -1055,7 +1069,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         ///  false:起動失敗(キャンセルされた)</returns>
         private bool execTransProcess()
         {
-            Mutex mutex;
+            Mutex mutex = null;
             try
             {
                 Utility.writeTraceLog("ScanToMobileExec(execTransProcess) Start", string.Empty);
@@ -1085,10 +1099,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                     Utility.writeTraceLog(string.Empty, string.Format("{0} {1}", strTransPath, strArg));
 
                     // スキャン to モバイルプロセスの開始
-                    System.Diagnostics.Process prTrans = System.Diagnostics.Process.Start(strTransPath, strArg);
-
-                    // プロセスが待機状態に入るまで待つ
-                    prTrans.WaitForInputIdle(TRANS_IDLE1);
+                    using (System.Diagnostics.Process prTrans = System.Diagnostics.Process.Start(strTransPath, strArg))
+                    {
+                        // プロセスが待機状態に入るまで待つ
+                        prTrans.WaitForInputIdle(TRANS_IDLE1);
+                    }
 
                     // 排他用ミューテクスをオープン
                     // ミューテクスが開放されるまで待つ
@@ -1209,6 +1224,14 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 string strMsg = e.GetType().FullName + COLON + e.Message;
                 Utility.writeErrorLog(string.Empty, strMsg);
                 return false;
+            }
+            finally
+            {
+                // 排他用ミューテクスを閉じる
+                if (mutex != null)
+                {
+                    mutex.Close();
+                }
             }
         }
         /// <summary>

@@ -99,21 +99,22 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
             // Error lines always advance count, so they always take part in the rotation check.
             if (!logError)
             {
-                // 最大行数チェック
-                checkLog();
                 try
                 {
                     // 記録メッセージを作成
-                    string log_msg = Blank6 + CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                    DateTime now = DateTime.Now;
+                    string log_msg = Blank6 + CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                     lock (thisLock)
                     {
+                        // 最大行数チェック
+                        checkLog();
                         // ログ出力(レベル1：Error)
                         appTrace.TraceEvent(TraceEventType.Error, count, log_msg);
                         // トレース書き込み
                         appTrace.Flush();
+                        // count advances only after a write that did not throw.
+                        count++;
                     }
-                    // count advances only after a write that did not throw.
-                    count++;
                 }
                 catch
                 {
@@ -127,26 +128,25 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
         {
             if (!logError)
             {
-                // 最大行数チェック
-                checkLog();
-
                 try
                 {
                     // 記録メッセージを作成
-                    string log_msg = Blank4 + CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                    DateTime now = DateTime.Now;
+                    string log_msg = Blank4 + CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                     lock (thisLock)
                     {
+                        // 最大行数チェック
+                        checkLog();
                         // ログ出力(レベル2：Warning)
                         appTrace.TraceEvent(TraceEventType.Warning, count, log_msg);
                         // トレース書き込み
                         appTrace.Flush();
-                    }
-
-                    // Warning lines advance count only when the level is warning or higher. That
-                    // is when the switch actually lets them through.
-                    if (LOG_LEVEL_ERROR < Loglevel)
-                    {
-                        count++;
+                        // Warning lines advance count only when the level is warning or higher. That
+                        // is when the switch actually lets them through.
+                        if (LOG_LEVEL_ERROR < Loglevel)
+                        {
+                            count++;
+                        }
                     }
                 }
                 catch
@@ -161,23 +161,24 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
         {
             if (!logError)
             {
-                // 最大行数チェック
-                checkLog();
                 try
                 {
                     // 記録メッセージを作成
-                    string log_msg = CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                    DateTime now = DateTime.Now;
+                    string log_msg = CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                     lock (thisLock)
                     {
+                        // 最大行数チェック
+                        checkLog();
                         // ログ出力(レベル3：Information)
                         appTrace.TraceEvent(TraceEventType.Information, count, log_msg);
                         // トレース書き込み
                         appTrace.Flush();
-                    }
-                    // Information lines advance count only at information level or higher.
-                    if (LOG_LEVEL_WORNING < Loglevel)
-                    {
-                        count++;
+                        // Information lines advance count only at information level or higher.
+                        if (LOG_LEVEL_WORNING < Loglevel)
+                        {
+                            count++;
+                        }
                     }
                 }
                 catch
@@ -193,24 +194,24 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
         {
             if (!logError)
             {
-                // 最大行数チェック
-                checkLog();
-
                 try
                 {
                     // 記録メッセージを作成
-                    string log_msg = Blank4 + CHARACTER_TAB + DateTime.Now + CHARACTER_PERIOD + DateTime.Now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
+                    DateTime now = DateTime.Now;
+                    string log_msg = Blank4 + CHARACTER_TAB + now + CHARACTER_PERIOD + now.Millisecond.ToString(MILLI_FORMAT) + CHARACTER_TAB + msg;
                     lock (thisLock)
                     {
+                        // 最大行数チェック
+                        checkLog();
                         // ログ出力(レベル4：Trace)
                         appTrace.TraceEvent(TraceEventType.Verbose, count, log_msg);
                         // トレース書き込み
                         appTrace.Flush();
-                    }
-                    // Trace lines advance count only at trace level.
-                    if (LOG_LEVEL_INFORMATION < Loglevel)
-                    {
-                        count++;
+                        // Trace lines advance count only at trace level.
+                        if (LOG_LEVEL_INFORMATION < Loglevel)
+                        {
+                            count++;
+                        }
                     }
                 }
                 catch
