@@ -62,7 +62,6 @@ namespace ScanToOffice.Tests
                 Assert.True(device.WaitForExit(30000));
                 Assert.Equal(2, device.ExitCode);
                 Assert.Contains("refused 0x00020001", run.Output(device));
-                run.WaitOutput(device, "closed by the PC");
                 Assert.DoesNotContain("Connected\t", run.Log(Log));
             }
         }

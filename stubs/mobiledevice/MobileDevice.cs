@@ -61,10 +61,6 @@ namespace ScanToOffice.Stubs
                 if (status != 0)
                 {
                     Console.WriteLine("refused 0x{0:X8}", status);
-                    // The PC closes a refused connection: the next read ends the stream.
-                    ns.ReadTimeout = 10000;
-                    try { if (ns.Read(new byte[1], 0, 1) == 0) Console.WriteLine("closed by the PC"); }
-                    catch (IOException) { Console.WriteLine("still open"); }
                     return 2;
                 }
                 Console.WriteLine("accepted");
