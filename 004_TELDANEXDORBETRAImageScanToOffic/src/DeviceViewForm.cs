@@ -376,7 +376,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         private NetworkStream ns = null;
 
         /// <summary>
-        /// ResetTcpの排他用。ワーカースレッドと監視スレッドの両方から呼ばれる
+        /// ResetTcpとWillTerminateの排他用。ワーカースレッド、監視スレッド、UIスレッドから呼ばれる
         /// </summary>
         private readonly object syncObj_Tcp = new object();
 
@@ -1697,25 +1697,29 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 // 送信処理を停止する
                 StopSending(false);
 
-                // netWorkStreamを閉じる
-                if (ns != null)
+                // The monitor thread may be in ResetTcp at this moment, so the same lock is taken.
+                lock (syncObj_Tcp)
                 {
-					ns.Close();
-                    ns = null;
-                }
-
-                // ソケットを閉じる
-                if (client != null)
-                {
-                    if (client.Connected == true)
+                    // netWorkStreamを閉じる
+                    if (ns != null)
                     {
-                        client.Shutdown(SocketShutdown.Both);
+                        ns.Close();
+                        ns = null;
                     }
-                    client.Close();
-                    client = null;
-                    if (isDisplaying == true)
+
+                    // ソケットを閉じる
+                    if (client != null)
                     {
-                        Util.writeInformationLog(this.ipAddress + " Disconnected by ApplicationExit or No UDP for myself", name);
+                        if (client.Connected == true)
+                        {
+                            client.Shutdown(SocketShutdown.Both);
+                        }
+                        client.Close();
+                        client = null;
+                        if (isDisplaying == true)
+                        {
+                            Util.writeInformationLog(this.ipAddress + " Disconnected by ApplicationExit or No UDP for myself", name);
+                        }
                     }
                 }
                 //バックグラウンドで切断チェックしているスレッドを停止する
