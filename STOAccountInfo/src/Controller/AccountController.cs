@@ -52,9 +52,9 @@ namespace STOAccountInfo.Controller
                 LogManager.GetInstance().Write(LOGDEBUG, "Start:AccountController::Save", NOMSGID);
 
                 //アカウント情報を暗号化
-                string tmpUsername = CryptoManager.Encryption(username);
-                string tmpPassword = CryptoManager.Encryption(password);
-                string tmpToken = CryptoManager.Encryption(securityToken);
+                string encryptedUsername = CryptoManager.Encryption(username);
+                string encryptedPassword = CryptoManager.Encryption(password);
+                string encryptedToken = CryptoManager.Encryption(securityToken);
 
                 //設定ファイルのフォルダの存在チェック
                 string settingFolder = String.Format(
@@ -116,19 +116,19 @@ namespace STOAccountInfo.Controller
                         //ユーザID開始、終了タグ
                         writer.WriteStartElement(NODE_ADD);
                         writer.WriteAttributeString(ATT_KEY, ATT_USERNAME);
-                        writer.WriteAttributeString(ATT_VALUE, tmpUsername);
+                        writer.WriteAttributeString(ATT_VALUE, encryptedUsername);
                         writer.WriteEndElement();
 
                         //パスワード開始、終了タグ
                         writer.WriteStartElement(NODE_ADD);
                         writer.WriteAttributeString(ATT_KEY, ATT_PASSWORD);
-                        writer.WriteAttributeString(ATT_VALUE, tmpPassword);
+                        writer.WriteAttributeString(ATT_VALUE, encryptedPassword);
                         writer.WriteEndElement();
 
                         //セキュリティトークン開始、終了タグ
                         writer.WriteStartElement(NODE_ADD);
                         writer.WriteAttributeString(ATT_KEY, ATT_SECURITY_TOKEN);
-                        writer.WriteAttributeString(ATT_VALUE, tmpToken);
+                        writer.WriteAttributeString(ATT_VALUE, encryptedToken);
                         writer.WriteEndElement();
 
                         //アカウント情報終了タグ
