@@ -57,13 +57,13 @@ namespace ScanToSFUpload.Controller
 		{
 			// Returns null when the request, its table or its type entry is missing, and also when
 			// the type matches no known value; callers must check.
-			LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "Start:BaseController::Create", DefineParam.Error.ERR_SUCCESS );
+			LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "Start:BaseController::Create", CommonConst.RC_NORMAL );
 
 			BaseController controller = null;
 
 			if( request == null ||
 				request.ParamTable == null ||
-				request.ParamTable[DefineParam.Request.KEY_TYPE] == null )
+				request.ParamTable[CommonConst.REQUEST_KEY_TYPE] == null )
 			{
 				// Leaves without the End log entry, unlike the unknown-type path.
 				return null;
@@ -72,31 +72,31 @@ namespace ScanToSFUpload.Controller
 			{
 				// Any non-null type value is compared as text, with ordinal, case-sensitive
 				// matching.
-				string requestType = request.ParamTable[DefineParam.Request.KEY_TYPE].ToString();
+				string requestType = request.ParamTable[CommonConst.REQUEST_KEY_TYPE].ToString();
 
-				if( DefineParam.Request.VALUE_TYPE_LOGIN.Equals( requestType ) )
+				if( CommonConst.REQUEST_VALUE_LOGIN.Equals( requestType ) )
 				{
 					controller = new LoginController( request );
 				}
-				else if( DefineParam.Request.VALUE_TYPE_DESCRIBE.Equals( requestType ) )
+				else if( CommonConst.REQUEST_VALUE_DESCRIBE.Equals( requestType ) )
 				{
 					controller = new DescribeController( request );
 				}
-				else if( DefineParam.Request.VALUE_TYPE_SEARCH.Equals( requestType ) )
+				else if( CommonConst.REQUEST_VALUE_SEARCH.Equals( requestType ) )
 				{
 					controller = new SearchController( request );
 				}
-				else if( DefineParam.Request.VALUE_TYPE_UPLOAD.Equals( requestType ) )
+				else if( CommonConst.REQUEST_VALUE_UPLOAD.Equals( requestType ) )
 				{
 					controller = new UploadController( request );
 				}
-				else if( DefineParam.Request.VALUE_TYPE_LOGOUT.Equals( requestType ) )
+				else if( CommonConst.REQUEST_VALUE_LOGOUT.Equals( requestType ) )
 				{
 					controller = new LogoutController( request );
 				}
 			}
 
-			LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "End  :BaseController::Create", DefineParam.Error.ERR_SUCCESS );
+			LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "End  :BaseController::Create", CommonConst.RC_NORMAL );
 
 			return controller;
 		}

@@ -38,11 +38,6 @@ namespace ScanToSFUpload.Controller
         private const int LOG_ERROR = 1;
         private const int LOG_DEBUG = 3;
 
-        private const int ERR_XML_FILE_NOT_FOUND = 83886087;
-        private const int ERR_XML_FILE_ACCESS_ERROR = 83886088;
-        private const int ERR_XML_FILE_FORMAT_ERROR = 83886089;
-        private const int ERR_SYSTEM_ERROR = 83886096;
-
         private const int PROCESS_INTERVAL = 100;
 
         #endregion
@@ -73,7 +68,7 @@ namespace ScanToSFUpload.Controller
 
                 List<ColumnSettings> addressMaster;
                 int code = this.ReadAddressMaster(out addressMaster);
-                if (code != 0)
+                if (code != CommonConst.RC_NORMAL)
                 {
                     // On a read failure describe is never called. ErrorFile names the file for the
                     // caller.
@@ -120,7 +115,7 @@ namespace ScanToSFUpload.Controller
         #region Private methods
 
         /// <summary>
-        /// Returns 0 on success or one of the ERR_ codes. settings is never null, but it may be
+        /// Returns RC_NORMAL on success or one of the RC_ADDRESS_MASTER_ codes. settings is never null, but it may be
         /// partial on failure.
         /// </summary>
         private int ReadAddressMaster(out List<ColumnSettings> settings)
@@ -139,28 +134,28 @@ namespace ScanToSFUpload.Controller
             }
             catch (FileNotFoundException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, ERR_XML_FILE_NOT_FOUND);
-                return ERR_XML_FILE_NOT_FOUND;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOFILE);
+                return CommonConst.RC_ADDRESS_MASTER_NOFILE;
             }
             catch (DirectoryNotFoundException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, ERR_XML_FILE_NOT_FOUND);
-                return ERR_XML_FILE_NOT_FOUND;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOFILE);
+                return CommonConst.RC_ADDRESS_MASTER_NOFILE;
             }
             catch (UnauthorizedAccessException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, ERR_XML_FILE_ACCESS_ERROR);
-                return ERR_XML_FILE_ACCESS_ERROR;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOAUTH);
+                return CommonConst.RC_ADDRESS_MASTER_NOAUTH;
             }
             catch (System.Security.SecurityException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, ERR_XML_FILE_ACCESS_ERROR);
-                return ERR_XML_FILE_ACCESS_ERROR;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOAUTH);
+                return CommonConst.RC_ADDRESS_MASTER_NOAUTH;
             }
             catch (Exception ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, ERR_SYSTEM_ERROR);
-                return ERR_SYSTEM_ERROR;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_OTHER);
+                return CommonConst.RC_ADDRESS_MASTER_OTHER;
             }
 
             try
@@ -199,7 +194,7 @@ namespace ScanToSFUpload.Controller
                                 // file. Settings may still hold the objects read so far.
                                 if (!int.TryParse(w, out wi))
                                 {
-                                    return ERR_XML_FILE_FORMAT_ERROR;
+                                    return CommonConst.RC_ADDRESS_MASTER_INVALID;
                                 }
                                 list.ColumSizeList.Add(wi);
                                 list.FromObjectList.Add(xr.GetAttribute(ATT_FROM_OBJ));
@@ -216,7 +211,7 @@ namespace ScanToSFUpload.Controller
                                 }
                                 else
                                 {
-                                    return ERR_XML_FILE_FORMAT_ERROR;
+                                    return CommonConst.RC_ADDRESS_MASTER_INVALID;
                                 }
                                 list.TypeList.Add(xr.GetAttribute(ATT_TYPE));
                             }
@@ -238,23 +233,23 @@ namespace ScanToSFUpload.Controller
             }
             catch (XmlException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, ERR_XML_FILE_FORMAT_ERROR);
-                return ERR_XML_FILE_FORMAT_ERROR;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_INVALID);
+                return CommonConst.RC_ADDRESS_MASTER_INVALID;
             }
             catch (Exception ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, ERR_SYSTEM_ERROR);
-                return ERR_SYSTEM_ERROR;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_OTHER);
+                return CommonConst.RC_ADDRESS_MASTER_OTHER;
             }
 
             // A file with no complexType element is treated as a format error.
             if (settings.Count == 0)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: Column info is null.", ERR_XML_FILE_FORMAT_ERROR);
-                return ERR_XML_FILE_FORMAT_ERROR;
+                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: Column info is null.", CommonConst.RC_ADDRESS_MASTER_INVALID);
+                return CommonConst.RC_ADDRESS_MASTER_INVALID;
             }
 
-            return 0;
+            return CommonConst.RC_NORMAL;
         }
 
         /// <summary>
@@ -283,7 +278,7 @@ namespace ScanToSFUpload.Controller
                 if (e.Result == null || e.Result.Length == 0)
                 {
                     this.response.ParamTable["LabelList"] = new List<ColumnSettings>();
-                    this.response.ParamTable["Code"] = 0;
+                    this.response.ParamTable["Code"] = CommonConst.RC_NORMAL;
                     this.isDone = true;
                     return;
                 }
@@ -403,7 +398,7 @@ namespace ScanToSFUpload.Controller
                 }
 
                 this.response.ParamTable["LabelList"] = GlobalInfo.ColumnInfo;
-                this.response.ParamTable["Code"] = 0;
+                this.response.ParamTable["Code"] = CommonConst.RC_NORMAL;
                 this.isDone = true;
             }
             catch (Exception ex)

@@ -40,11 +40,11 @@ namespace ScanToSFUpload.Controller
                 if (request == null)
                 {
                     // A null request is rejected before any settings or network access.
-                    response.ParamTable[ParamKey.ERR_CODE] = 
-                        (int)ErrorCode.ERR_CSV_GENERIC;
+                    response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = 
+                        CommonConst.RC_PARAM_ERROR;
                     manager.Write(LogLevel.CRIT,
                         "Error:LoginController::Run: Param request is null.",
-                        (int)ErrorCode.ERR_CSV_GENERIC);
+                        CommonConst.RC_PARAM_ERROR);
                     manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
                     return response;
                 }
@@ -65,15 +65,15 @@ namespace ScanToSFUpload.Controller
 
 
                 // ---------- Check parsing result of user settings.
-                if (ret != (int)ErrorCode.NO_ERR)
+                if (ret != CommonConst.RC_NORMAL)
                 {
-                    // ERR_FILE names the settings file so the message can point to it.
-                    response.ParamTable[ParamKey.ERR_CODE] = ret;
+                    // The error file names the settings file so the message can point to it.
+                    response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = ret;
                     response.ParamTable[
-                        ParamKey.ERR_FILE] = GlobalInfo.FILE_USER_SETTING;
+                        CommonConst.RESPONSE_KEY_ERROR_FILE] = UserSettingManager.SETTING_FILE_NAME;
                     manager.Write(LogLevel.CRIT,
                         "Error:LoginController::Run: "
-                        + GlobalInfo.FILE_USER_SETTING + " access error.", ret);
+                        + UserSettingManager.SETTING_FILE_NAME + " access error.", ret);
                     manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
                     return response;
                 }
@@ -86,19 +86,19 @@ namespace ScanToSFUpload.Controller
 
                 // A missing parameter stays an empty string, never null, so the concatenation and
                 // the stored values below are always strings.
-                if (request.ParamTable[ParamKey.USERNAME] != null)
+                if (request.ParamTable[CommonConst.REQUEST_KEY_USERNAME] != null)
                 {
-                    username = request.ParamTable[ParamKey.USERNAME].ToString();
+                    username = request.ParamTable[CommonConst.REQUEST_KEY_USERNAME].ToString();
                 }
 
-                if (request.ParamTable[ParamKey.PASSWORD] != null)
+                if (request.ParamTable[CommonConst.REQUEST_KEY_PASSWORD] != null)
                 {
-                    password = request.ParamTable[ParamKey.PASSWORD].ToString();
+                    password = request.ParamTable[CommonConst.REQUEST_KEY_PASSWORD].ToString();
                 }
 
-                if (request.ParamTable[ParamKey.SECURITY_TOKEN] != null)
+                if (request.ParamTable[CommonConst.REQUEST_KEY_SECURITY_TOKEN] != null)
                 {
-                    securityToken = request.ParamTable[ParamKey.SECURITY_TOKEN].ToString();
+                    securityToken = request.ParamTable[CommonConst.REQUEST_KEY_SECURITY_TOKEN].ToString();
                 }
 
 
@@ -113,11 +113,11 @@ namespace ScanToSFUpload.Controller
                 {
                     // On an expired password the function returns before the proxy is updated or
                     // the globals are saved, so no session is kept.
-                    response.ParamTable[ParamKey.ERR_CODE] =
-                        (int)ErrorCode.ERR_PASSWORD_EXPIRED;
+                    response.ParamTable[CommonConst.RESPONSE_KEY_CODE] =
+                        CommonConst.RC_INVALID_OPERATION_WITH_EXPIRED_PASSWORD;
                     manager.Write(LogLevel.CRIT,
                         "Error:LoginController::Run: Password is expired.",
-                        (int)ErrorCode.ERR_PASSWORD_EXPIRED);
+                        CommonConst.RC_INVALID_OPERATION_WITH_EXPIRED_PASSWORD);
                     manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
                     return response;
                 }
@@ -136,7 +136,7 @@ namespace ScanToSFUpload.Controller
                 GlobalInfo.UserId = result.userId;
 
                 // ---------- Return response.
-                response.ParamTable[ParamKey.ERR_CODE] = (int)ErrorCode.NO_ERR;
+                response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = CommonConst.RC_NORMAL;
                 manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
                 return response;
             }
@@ -146,20 +146,20 @@ namespace ScanToSFUpload.Controller
             {
                 manager = LogManager.GetInstance();
                 // Any exception from the settings or login steps goes through ErrorHandler. For
-                // example, an INVALID_LOGIN fault gives ERR_LOGIN_FAILED.
+                // example, an INVALID_LOGIN fault gives RC_INVALID_LOGIN.
                 int errorCode = ErrorHandler.HandleException(e);
 
-                // <ERR_SIZE_LIMIT> is not used for login error message in this source code.
-                if (errorCode == (int)ErrorCode.ERR_SIZE_LIMIT)
+                // <RC_FILE_TOO_LARGE> is not used for login error message in this source code.
+                if (errorCode == CommonConst.RC_FILE_TOO_LARGE)
                 {
                     // On this path an EXCEEDED_MAX_SIZE_REQUEST fault, which maps to
-                    // ERR_SIZE_LIMIT, is reported as a login failure instead.
-                    errorCode = (int)ErrorCode.ERR_LOGIN_FAILED;
+                    // RC_FILE_TOO_LARGE, is reported as a login failure instead.
+                    errorCode = CommonConst.RC_INVALID_LOGIN;
                 }
 
-                response.ParamTable[ParamKey.ERR_CODE] = errorCode;
-                // ERR_TEXT carries the raw exception message alongside the code.
-                response.ParamTable[ParamKey.ERR_TEXT] = e.Message;
+                response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = errorCode;
+                // The error message carries the raw exception message alongside the code.
+                response.ParamTable[CommonConst.RESPONSE_KEY_ERROR_MSG] = e.Message;
                 manager.Write(LogLevel.CRIT,
                     "Error:LoginController::Run: " + e.Message, errorCode);
                 manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);

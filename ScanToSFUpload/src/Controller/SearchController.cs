@@ -70,9 +70,9 @@ namespace ScanToSFUpload.Controller
                 // Validate request
                 if (request == null || request.ParamTable["ObjName"] == null || request.ParamTable["SearchNum"] == null)
                 {
-                    response.ParamTable["Code"] = (int)ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
+                    response.ParamTable["Code"] = ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
                     LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::Run: Param request is invalid.",
-                        (int)ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
+                        ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
                     LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
                     return response;
                 }
@@ -92,9 +92,9 @@ namespace ScanToSFUpload.Controller
                 // Validate column setting
                 if (GlobalInfo.ColumnInfo == null)
                 {
-                    response.ParamTable["Code"] = (int)ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
+                    response.ParamTable["Code"] = ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
                     LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::Run: Column setting is null.",
-                        (int)ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
+                        ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
                     LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
                     return response;
                 }
@@ -111,9 +111,9 @@ namespace ScanToSFUpload.Controller
                 }
                 if (col == null)
                 {
-                    response.ParamTable["Code"] = (int)ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
+                    response.ParamTable["Code"] = ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
                     LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::Run: Invalid object name.",
-                        (int)ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
+                        ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
                     LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
                     return response;
                 }
@@ -352,7 +352,7 @@ namespace ScanToSFUpload.Controller
 
                 response.ParamTable["SearchResult"] = SearchResolt;
                 response.ParamTable["SearchIds"] = SearchIds;
-                response.ParamTable["Code"] = 0;
+                response.ParamTable["Code"] = CommonConst.RC_NORMAL;
                 isDone = true;
             }
             catch (Exception exp)

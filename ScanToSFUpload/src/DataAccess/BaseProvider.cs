@@ -126,7 +126,7 @@ namespace ScanToSFUpload.DataAccess
 				}
 				else
 				{
-					LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, "Auto relogin done.", DefineParam.Error.ERR_SUCCESS);
+					LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, "Auto relogin done.", CommonConst.RC_NORMAL);
 					// The proxy must carry the new URL and session before DoRequestAsync sends the
 					// retried request.
 					SforceProxy.GetInstance().UpdateProxy(e.Result.serverUrl, e.Result.sessionId);

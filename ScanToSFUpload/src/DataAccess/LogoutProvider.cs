@@ -1,4 +1,5 @@
 using System;
+using ScanToSFUpload.Utilities;
 
 namespace ScanToSFUpload.DataAccess
 {
@@ -16,14 +17,14 @@ namespace ScanToSFUpload.DataAccess
 		{
 			string msgParam = String.Format("Start:LogoutProvider::logout time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
 
-			STOCSCmn.Utilities.LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, msgParam, DefineParam.Error.ERR_SUCCESS);
+			STOCSCmn.Utilities.LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, msgParam, CommonConst.RC_NORMAL);
 
 			// Exceptions from logout are not caught here and reach the caller.
 			SforceProxy.GetInstance().logout();
 
 			msgParam = String.Format("End  :LogoutProvider::logout time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
 
-			STOCSCmn.Utilities.LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, msgParam, DefineParam.Error.ERR_SUCCESS);
+			STOCSCmn.Utilities.LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, msgParam, CommonConst.RC_NORMAL);
 		}
 
 		#region Abstract Method

@@ -18,10 +18,6 @@ namespace ScanToSFUpload.Utilities
     internal class ErrorHandler
     {
         // Summary
-        //   Base of the user settings error codes; a DefineParam.Error detail code is ORed into it.
-        public const int ERROR_SET_OTHER = CommonConst.RC_USER_SETTING_NOAUTH & ~0xF;
-
-        // Summary
         //   Errors of the library itself.
         public static class SystemErrors
         {
@@ -56,21 +52,21 @@ namespace ScanToSFUpload.Utilities
             //---------- socket exception
             else if (e is SocketException)
             {
-                return ErrorCode.ERR_MNT_SYS_ERROR;
+                return CommonConst.RC_ERROR_CL_NETWORK;
             }
             //---------- authentication exception
             else if (e is AuthenticationException
                 || e is InvalidCredentialException)
             {
-                return ErrorCode.ERR_MNT_SYS_ERROR;
+                return CommonConst.RC_ERROR_CL_NETWORK;
             }
             //---------- timeout exception
             else if (e is TimeoutException)
             {
                 // The providers raise TimeoutException themselves when their own timer expires.
-                // That case gets ERR_MNT_CONMUNICATION, which is separate from
-                // ERR_COMMUNICATION_TIMEOUT, the code for a REQUEST_RUNNING_TOO_LONG fault.
-                return ErrorCode.ERR_MNT_CONMUNICATION;
+                // That case gets RC_CLIENT_TIMEOUT, which is separate from
+                // RC_REQUEST_RUNNING_TOO_LONG, the code for a REQUEST_RUNNING_TOO_LONG fault.
+                return CommonConst.RC_CLIENT_TIMEOUT;
             }
             //---------- config exception
             else if (e is ConfigurationException)
@@ -79,23 +75,23 @@ namespace ScanToSFUpload.Utilities
                 // or not.
                 if (ErrorHandler.IsGuestAccount())
                 {
-                    return ErrorCode.ERR_GUEST_ACCOUNT;
+                    return CommonConst.RC_GUESTACCOUNT_NOT_AVAILABLE;
                 }
                 else
                 {
                     // IsGuestAccount returns false when its own check fails, so that case is
-                    // reported as ERR_SYSTEM_ERROR.
-                    return ErrorCode.ERR_SYSTEM_ERROR;
+                    // reported as RC_UNKNOWN_ERROR.
+                    return CommonConst.RC_UNKNOWN_ERROR;
                 }
             }
             //---------- memory exception
             else if (e is OutOfMemoryException)
             {
-                return ErrorCode.ERR_MEMORY_SHORTAGE;
+                return CommonConst.RC_ERROR_MEMORY;
             }
             else
             {
-                return ErrorCode.ERR_SYSTEM_ERROR;
+                return CommonConst.RC_UNKNOWN_ERROR;
             }
         }
 
@@ -117,28 +113,28 @@ namespace ScanToSFUpload.Utilities
                 case StatusCode.INSUFFICIENT_ACCESS_ON_CROSS_REFERENCE_ENTITY:
                 case StatusCode.INSUFFICIENT_ACCESS_OR_READONLY:
                     {
-                        return ErrorCode.ERR_ACCESS_INVALID;
+                        return CommonConst.RC_SF_NOAUTH;
                     }
 
                 case StatusCode.IMAGE_TOO_LARGE:
                 case StatusCode.MAXIMUM_SIZE_OF_ATTACHMENT:
                     {
-                        return ErrorCode.ERR_SIZE_LIMIT;
+                        return CommonConst.RC_FILE_TOO_LARGE;
                     }
 
                 case StatusCode.ENTITY_IS_DELETED:
                     {
-                        return ErrorCode.ERR_ENTIRY_NOTEXIST;
+                        return CommonConst.RC_ENTITY_IS_DELETED;
                     }
 
                 case StatusCode.STORAGE_LIMIT_EXCEEDED:
                     {
-                        return ErrorCode.ERR_STORAGE_LIMIT;
+                        return CommonConst.RC_STORAGE_LIMIT_EXCEEDED;
                     }
 
                 case StatusCode.INVALID_SESSION_ID:
                     {
-                        return ErrorCode.ERR_SESSION_TIMEOUT;
+                        return CommonConst.RC_INVALID_SESSION_ID;
                     }
 
                 case StatusCode.INVALID_FIELD_FOR_INSERT_UPDATE:
@@ -146,9 +142,7 @@ namespace ScanToSFUpload.Utilities
                 case StatusCode.UNKNOWN_EXCEPTION:
                 default:
 
-                    // This is the same literal as the unknown-fault branch in HandleSoapException,
-                    // so keep the two in step.
-                    return 0x01000011;
+                    return CommonConst.RC_UNKNOWN_EXCEPTION;
 
             }
         }
@@ -201,81 +195,80 @@ namespace ScanToSFUpload.Utilities
             // matches none of them reaches the final else.
             if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.API_CURRENTLY_DISABLED.ToString()))
             {
-                re = (int)ErrorCode.ERR_MNT_DISABLED;
+                re = CommonConst.RC_API_CURRENTLY_DISABLED;
             }
             else if(exType.Equals(ScanToSFUpload.sforce.ExceptionCode.API_DISABLED_FOR_ORG.ToString()))
             {
-                re = (int)ErrorCode.ERR_LICENSE_API_DISABLED;
+                re = CommonConst.RC_API_DISABLED_FOR_ORG;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.EXCEEDED_MAX_SIZE_REQUEST.ToString()))
             {
-                re = (int)ErrorCode.ERR_SIZE_LIMIT;
+                re = CommonConst.RC_FILE_TOO_LARGE;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.EXCEEDED_QUOTA.ToString()))
             {
-                re = (int)ErrorCode.ERR_STORAGE_LIMIT;
+                re = CommonConst.RC_STORAGE_LIMIT_EXCEEDED;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.INVALID_LOGIN.ToString()))
             {
-                re = (int)ErrorCode.ERR_LOGIN_FAILED;
+                re = CommonConst.RC_INVALID_LOGIN;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.INVALID_OPERATION_WITH_EXPIRED_PASSWORD.ToString()))
             {
-                re = (int)ErrorCode.ERR_PASSWORD_EXPIRED;
+                re = CommonConst.RC_INVALID_OPERATION_WITH_EXPIRED_PASSWORD;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.INVALID_SESSION_ID.ToString()))
             {
-                re = (int)ErrorCode.ERR_SESSION_TIMEOUT;
+                re = CommonConst.RC_INVALID_SESSION_ID;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.LOGIN_DURING_RESTRICTED_DOMAIN.ToString()))
             {
-                re = (int)ErrorCode.ERR_REJECT_DOMAIN;
+                re = CommonConst.RC_LOGIN_DURING_RESTRICTED_DOMAIN;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.LOGIN_DURING_RESTRICTED_TIME.ToString()))
             {
-                re = (int)ErrorCode.ERR_REJECT_TIME;
+                re = CommonConst.RC_LOGIN_DURING_RESTRICTED_TIME;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.LOGIN_MUST_USE_SECURITY_TOKEN.ToString()))
             {
-                re = (int)ErrorCode.ERR_LOGIN_TOKEN_ERROR;
+                re = CommonConst.RC_LOGIN_MUST_USE_SECURITY_TOKEN;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.QUERY_TIMEOUT.ToString()))
             {
-                re = (int)ErrorCode.ERR_SERVER_BUSY;
+                re = CommonConst.RC_QUERY_TIMEOUT;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.QUERY_TOO_COMPLICATED.ToString()))
             {
-                re = (int)ErrorCode.ERR_QUERY_COMPLEX;
+                re = CommonConst.RC_QUERY_TOO_COMPLICATED;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.REQUEST_LIMIT_EXCEEDED.ToString()))
             {
-                re = (int)ErrorCode.ERR_COMMUNICATION_LIMIT;
+                re = CommonConst.RC_REQUEST_LIMIT_EXCEEDED;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.REQUEST_RUNNING_TOO_LONG.ToString()))
             {
-                re = (int)ErrorCode.ERR_COMMUNICATION_TIMEOUT;
+                re = CommonConst.RC_REQUEST_RUNNING_TOO_LONG;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.SERVER_UNAVAILABLE.ToString()))
             {
-                re = 0x01000003;
+                re = CommonConst.RC_SERVER_UNAVAILABLE;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.SSO_SERVICE_DOWN.ToString()))
             {
-                // This is the same literal that HandleWebException returns for HTTP 503.
-                re = 0x01000004;
+                re = CommonConst.RC_SSO_SERVICE_DOWN;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.UNSUPPORTED_API_VERSION.ToString()))
             {
-                re = (int)ErrorCode.ERR_API_UNSUPPORT;
+                re = CommonConst.RC_UNSUPPORTED_API_VERSION;
             }
             else if (exType.Equals(ScanToSFUpload.sforce.ExceptionCode.UNSUPPORTED_CLIENT.ToString()))
             {
-                re = (int)ErrorCode.ERR_UNSUPPORTED_CLIENT;
+                re = CommonConst.RC_UNSUPPORTED_CLIENT;
             }
             else
             {
                 // Unrecognised fault names share the fallback value used by HandleStatusErrorCode.
-                re = 0x01000011;
+                re = CommonConst.RC_UNKNOWN_EXCEPTION;
             }
 
             return re;
@@ -319,9 +312,9 @@ namespace ScanToSFUpload.Utilities
                             case HttpStatusCode.BadRequest:
                             case HttpStatusCode.Forbidden:
                                 {
-                                    ret = ErrorCode.ERR_HTTP_CLIENT;
+                                    ret = CommonConst.RC_ERROR_CL_REQUEST;
                                     // The HTTP status number is added to the base code. For
-                                    // example, 403 gives ERR_HTTP_CLIENT + 403 (0x193).
+                                    // example, 403 gives RC_ERROR_CL_REQUEST + 403 (0x193).
                                     ret += (int)response.StatusCode;
                                     break;
                                 }
@@ -329,35 +322,36 @@ namespace ScanToSFUpload.Utilities
                             case HttpStatusCode.RequestTimeout:
                                 {
                                     // 407 and 408 are 4xx statuses but use the server base. For
-                                    // example, 408 gives ERR_HTTP_SERVER + 408.
-                                    ret = ErrorCode.ERR_HTTP_SERVER;
+                                    // example, 408 gives RC_ERROR_SV_REQUEST + 408.
+                                    ret = CommonConst.RC_ERROR_SV_REQUEST;
                                     ret += (int)response.StatusCode;
                                     break;
                                 }
                             case HttpStatusCode.ServiceUnavailable:
                                 {
-                                    // A 503 gets a fixed code with no status added.
-                                    ret = 0x01000004;
+                                    // A 503 gets a fixed code with no status added, the same as an
+                                    // SSO_SERVICE_DOWN fault.
+                                    ret = CommonConst.RC_SSO_SERVICE_DOWN;
                                     break;
                                 }
                             default:
                                 {
                                     // For other statuses, 5xx uses the server base and everything
                                     // else uses the client base. Statuses below 400 are included,
-                                    // so 302 gives ERR_HTTP_CLIENT + 302.
+                                    // so 302 gives RC_ERROR_CL_REQUEST + 302.
                                     if ((int)response.StatusCode >= 500)
                                     {
-                                        ret = ErrorCode.ERR_HTTP_SERVER;
+                                        ret = CommonConst.RC_ERROR_SV_REQUEST;
                                         ret += (int)response.StatusCode;
                                     }
                                     else if ((int)response.StatusCode >= 400)
                                     {
-                                        ret = ErrorCode.ERR_HTTP_CLIENT;
+                                        ret = CommonConst.RC_ERROR_CL_REQUEST;
                                         ret += (int)response.StatusCode;
                                     }
                                     else
                                     {
-                                        ret = ErrorCode.ERR_HTTP_CLIENT;
+                                        ret = CommonConst.RC_ERROR_CL_REQUEST;
                                         ret += (int)response.StatusCode;
                                     }
 
@@ -381,13 +375,13 @@ namespace ScanToSFUpload.Utilities
                         // These are transport failures with no HTTP status. They include
                         // WebExceptionStatus.Timeout, which does not get the code that
                         // TimeoutException gets.
-                        ret = (int)ErrorCode.ERR_MNT_SYS_ERROR;
+                        ret = CommonConst.RC_ERROR_CL_NETWORK;
                         break;
                     }
                 default:
                     {
                         // Any other status gets the bare client base with nothing added.
-                        ret = ErrorCode.ERR_HTTP_CLIENT;
+                        ret = CommonConst.RC_ERROR_CL_REQUEST;
                         break;
                     }
             }

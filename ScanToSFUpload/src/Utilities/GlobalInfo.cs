@@ -9,9 +9,6 @@ namespace ScanToSFUpload.Utilities
     /// </summary>
     class GlobalInfo
     {
-        // The user settings file in the user's application data folder
-        public const string FILE_USER_SETTING = "UserSetting.xml";
-
         #region Member Variables
         private static string username;
         private static string password;

@@ -70,14 +70,13 @@ namespace ScanToSFUpload.Utilities
 				}
 				catch ( UnauthorizedAccessException uae)
 				{
-					LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Create: " + uae.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY );
-					// Error codes OR ERROR_SET_OTHER with a detail code, as in Save and Get.
-					return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY;
+					LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Create: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+					return CommonConst.RC_USER_SETTING_NOAUTH;
 				}
 				catch ( System.Exception exc )
 				{
-					LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Create: " + exc.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_UNSPECIFIED );
-					return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_UNSPECIFIED;
+					LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Create: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
+					return CommonConst.RC_USER_SETTING_OTHER;
 				}
 			}
 
@@ -88,7 +87,7 @@ namespace ScanToSFUpload.Utilities
 				return code;
 			}
 
-			return DefineParam.Error.ERR_SUCCESS;
+			return CommonConst.RC_NORMAL;
 		}
 		
 		/// <summary>
@@ -150,22 +149,22 @@ namespace ScanToSFUpload.Utilities
 						writer.Flush();
 					}
 				}
-				return DefineParam.Error.ERR_SUCCESS;
+				return CommonConst.RC_NORMAL;
 			}
 			catch ( UnauthorizedAccessException uae )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + uae.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY );
-				return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY;
+				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( System.Security.SecurityException se )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + se.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY );
-				return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY;
+				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + se.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( System.Exception exc )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + exc.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_UNSPECIFIED );
-				return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_UNSPECIFIED;
+				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
+				return CommonConst.RC_USER_SETTING_OTHER;
 			}
 		}
 		
@@ -201,7 +200,7 @@ namespace ScanToSFUpload.Utilities
 								// warning.
 								if ( !int.TryParse( reader.GetAttribute( ATT_VALUE ), out value ) )
 								{
-									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid addTimeout value.", DefineParam.Error.ERR_SUCCESS  );
+									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid addTimeout value.", CommonConst.RC_NORMAL  );
 								}
 								else
 								{
@@ -213,7 +212,7 @@ namespace ScanToSFUpload.Utilities
 									}
 									else
 									{
-										LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: addTimeout value is too small.", DefineParam.Error.ERR_SUCCESS );
+										LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: addTimeout value is too small.", CommonConst.RC_NORMAL );
 									}
 								}
 							}
@@ -222,7 +221,7 @@ namespace ScanToSFUpload.Utilities
 								int value;
 								if ( !int.TryParse( reader.GetAttribute( ATT_VALUE ), out value ) )
 								{
-									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid timeout value.", DefineParam.Error.ERR_SUCCESS  );
+									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid timeout value.", CommonConst.RC_NORMAL  );
 								}
 								else
 								{
@@ -232,7 +231,7 @@ namespace ScanToSFUpload.Utilities
 									}
 									else
 									{
-										LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: timeout value is too small.", DefineParam.Error.ERR_SUCCESS  );
+										LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: timeout value is too small.", CommonConst.RC_NORMAL  );
 									}
 								}
 							}
@@ -251,7 +250,7 @@ namespace ScanToSFUpload.Utilities
 								}
 								else
 								{
-									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid autoCloseAfterUpload value.", DefineParam.Error.ERR_SUCCESS  );
+									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid autoCloseAfterUpload value.", CommonConst.RC_NORMAL  );
 								}
 							}
 						}
@@ -259,27 +258,27 @@ namespace ScanToSFUpload.Utilities
 				}
 
 				// Success even when no known key was found; unknown keys and elements are skipped.
-				return DefineParam.Error.ERR_SUCCESS;
+				return CommonConst.RC_NORMAL;
 			}
 			catch ( UnauthorizedAccessException uae )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + uae.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY );
-				return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY;
+				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( System.Security.SecurityException se )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + se.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY );
-				return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_SECURITY;
+				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + se.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( XmlException xe )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + xe.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_XML );
-				return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_XML;
+				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + xe.Message, CommonConst.RC_USER_SETTING_INVALID );
+				return CommonConst.RC_USER_SETTING_INVALID;
 			}
 			catch ( System.Exception exc )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + exc.Message, ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_UNSPECIFIED );
-				return ScanToSFUpload.Utilities.ErrorHandler.ERROR_SET_OTHER | DefineParam.Error.ERR_COM_UNSPECIFIED;
+				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
+				return CommonConst.RC_USER_SETTING_OTHER;
 			}
 		}
 

@@ -413,7 +413,7 @@ namespace ScanToSFUpload.View
                 sObject chatterObj = this.ChatterToSObject(this.chatterInfoList[this.currentChatterIdx], out this.resultCode);
                 // When a file cannot be read, the dialog closes before any request is sent. The
                 // error details were already stored by the conversion method.
-                if (this.resultCode != (int)ErrorCode.NO_ERROR)
+                if (this.resultCode != CommonConst.RC_NORMAL)
                 {
                     this.isUploadingDone = true;
                     this.Close();
@@ -504,19 +504,18 @@ namespace ScanToSFUpload.View
         /// <returns>sObject.</returns>
         private sObject ChatterToSObject(ChatterInfo info, out int changeCode)
         {
-            changeCode = 0;
+            changeCode = CommonConst.RC_NORMAL;
             if (info == null)
             {
                 return null;
             }
 
-            // Method 0 sends a feed post and Method 1 sends an attachment.
-            if (info.Method == 0)
+            if (info.Method == CommonConst.METHOD_CHATTER)
             {
                 FeedPost feedPost = this.ChatterToFeedPost(info, out changeCode);
                 return feedPost;
             }
-            else if (info.Method == 1)
+            else if (info.Method == CommonConst.METHOD_ATTACHMENT)
             {
                 Attachment attachment = this.ChatterToAttachment(info, out changeCode);
                 return attachment;
@@ -535,7 +534,7 @@ namespace ScanToSFUpload.View
         {
             try
             {
-                changeCode = 0;
+                changeCode = CommonConst.RC_NORMAL;
                 FeedPost feedPost = new FeedPost();
                 feedPost.Body = info.Message;
                 // With no address, the feed post goes to the signed-in user.
@@ -586,48 +585,48 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = fnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + fnfe.Message, (int)ErrorCode.NOT_FOUND_FILE_ERROR);
-                changeCode = (int)ErrorCode.NOT_FOUND_FILE_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + fnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
             catch (DirectoryNotFoundException dnfe)
             {
                 this.errorMsg = dnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + dnfe.Message, (int)ErrorCode.NOT_FOUND_FILE_ERROR);
-                changeCode = (int)ErrorCode.NOT_FOUND_FILE_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + dnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
             catch (UnauthorizedAccessException uae)
             {
                 this.errorMsg = uae.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + uae.Message, (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR);
-                changeCode = (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + uae.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
             catch (SecurityException se)
             {
                 this.errorMsg = se.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + se.Message, (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR);
-                changeCode = (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + se.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
             catch (OutOfMemoryException ome)
             {
                 this.errorMsg = ome.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ome.Message, (int)ErrorCode.NOT_ENOUGH_MEMORY_ERROR);
-                changeCode = (int)ErrorCode.NOT_ENOUGH_MEMORY_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ome.Message, CommonConst.RC_ERROR_MEMORY);
+                changeCode = CommonConst.RC_ERROR_MEMORY;
                 return null;
             }
             catch (Exception ex)
             {
                 this.errorMsg = ex.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ex.Message, (int)ErrorCode.READ_FILE_ERROR);
-                changeCode = (int)ErrorCode.READ_FILE_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
+                changeCode = CommonConst.RC_UPLOAD_OTHER_ERROR;
                 return null;
             }
         }
@@ -642,7 +641,7 @@ namespace ScanToSFUpload.View
         {
             try
             {
-                changeCode = 0;
+                changeCode = CommonConst.RC_NORMAL;
                 Attachment attachment = new Attachment();
                 // Unlike a feed post, an attachment has no fallback parent when AddressID is
                 // empty.
@@ -666,48 +665,48 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = fnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + fnfe.Message, (int)ErrorCode.NOT_FOUND_FILE_ERROR);
-                changeCode = (int)ErrorCode.NOT_FOUND_FILE_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + fnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
             catch (DirectoryNotFoundException dnfe)
             {
                 this.errorMsg = dnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + dnfe.Message, (int)ErrorCode.NOT_FOUND_FILE_ERROR);
-                changeCode = (int)ErrorCode.NOT_FOUND_FILE_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + dnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
             catch (UnauthorizedAccessException uae)
             {
                 this.errorMsg = uae.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + uae.Message, (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR);
-                changeCode = (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + uae.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
             catch (SecurityException se)
             {
                 this.errorMsg = se.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + se.Message, (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR);
-                changeCode = (int)ErrorCode.ACCESS_AUTHORIZATION_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + se.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
             catch (OutOfMemoryException ome)
             {
                 this.errorMsg = ome.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ome.Message, (int)ErrorCode.NOT_ENOUGH_MEMORY_ERROR);
-                changeCode = (int)ErrorCode.NOT_ENOUGH_MEMORY_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ome.Message, CommonConst.RC_ERROR_MEMORY);
+                changeCode = CommonConst.RC_ERROR_MEMORY;
                 return null;
             }
             catch (Exception ex)
             {
                 this.errorMsg = ex.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ex.Message, (int)ErrorCode.READ_FILE_ERROR);
-                changeCode = (int)ErrorCode.READ_FILE_ERROR;
+                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
+                changeCode = CommonConst.RC_UPLOAD_OTHER_ERROR;
                 return null;
             }
         }
@@ -745,7 +744,7 @@ namespace ScanToSFUpload.View
 
                 // resultCode was last set by ChatterToSObject before this request. Only the two
                 // error branches above change it.
-                if (this.resultCode != (int)ErrorCode.NO_ERROR)
+                if (this.resultCode != CommonConst.RC_NORMAL)
                 {
                     this.isUploadingDone = true;
                     this.Close();
@@ -762,7 +761,7 @@ namespace ScanToSFUpload.View
                 if (this.isCancelClicked && this.currentChatterIdx < this.chatterInfoList.Count)
                 {
                     this.isUploadingDone = true;
-                    this.resultCode = (int)ErrorCode.USER_CANCEL;
+                    this.resultCode = CommonConst.RC_CANCEL;
                     this.errorFile = this.chatterInfoList[this.currentChatterIdx].FilePath;
                     this.Close();
                     return;
@@ -792,7 +791,7 @@ namespace ScanToSFUpload.View
                 if (this.currentChatterIdx >= this.chatterInfoList.Count)
                 {
                     // All file Upload Done
-                    this.resultCode = (int)ErrorCode.NO_ERROR;
+                    this.resultCode = CommonConst.RC_NORMAL;
                     this.ShowFinish();
                 }
                 else
@@ -802,7 +801,7 @@ namespace ScanToSFUpload.View
 
                     // Call CreatedProvider
                     sObject chatterObj = this.ChatterToSObject(this.chatterInfoList[this.currentChatterIdx], out this.resultCode);
-                    if (this.resultCode != (int)ErrorCode.NO_ERROR)
+                    if (this.resultCode != CommonConst.RC_NORMAL)
                     {
                         this.isUploadingDone = true;
                         this.Close();
@@ -900,9 +899,9 @@ namespace ScanToSFUpload.View
         {
             if (this.isUploadingDone)
             {
-                if (this.resultCode == (int)ErrorCode.NO_ERROR)
+                if (this.resultCode == CommonConst.RC_NORMAL)
                 {
-                    // The auto-close choice is persisted only when the run ends with NO_ERROR.
+                    // The auto-close choice is persisted only when the run ends with RC_NORMAL.
                     // After a cancel or an error, the change is discarded.
                     GlobalInfo.AutoCloseAfterUpload = this.chkAutoClose.Checked;
                     if (UserSettingManager.Exist())
