@@ -8,7 +8,8 @@ namespace STOCSCmn.Utilities
     /// </summary>
     public static class LogLevel
     {
-        public const int CRIT = 1;
+        public const int ERROR = 1;
+        public const int WARN = 2;
         public const int DEBUG = 3;
     }
 
@@ -17,14 +18,6 @@ namespace STOCSCmn.Utilities
     /// </summary>
     public class LogManager
     {
-        public static class LogLevel
-        {
-            public const int ERROR = 1;
-            public const int Error = 1;
-            public const int Info = 3;
-            public const int DEBUG = 3;
-        }
-
         private static readonly LogManager instance = new LogManager();
         private readonly object lockObject = new object();
 
@@ -67,16 +60,5 @@ namespace STOCSCmn.Utilities
                 }
             }
         }
-    }
-}
-
-namespace STOCSCmn.DefineCmn
-{
-    /// <summary>
-    /// Log levels that the libraries name through STOCSCmn.DefineCmn.
-    /// </summary>
-    public static class LogLevel
-    {
-        public const int ERROR = 1;
     }
 }

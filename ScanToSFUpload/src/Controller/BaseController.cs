@@ -57,7 +57,7 @@ namespace ScanToSFUpload.Controller
 		{
 			// Returns null when the request, its table or its type entry is missing, and also when
 			// the type matches no known value; callers must check.
-			LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "Start:BaseController::Create", CommonConst.RC_NORMAL );
+			LogManager.GetInstance().Write( LogLevel.DEBUG, "Start:BaseController::Create", CommonConst.RC_NORMAL );
 
 			BaseController controller = null;
 
@@ -96,7 +96,7 @@ namespace ScanToSFUpload.Controller
 				}
 			}
 
-			LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "End  :BaseController::Create", CommonConst.RC_NORMAL );
+			LogManager.GetInstance().Write( LogLevel.DEBUG, "End  :BaseController::Create", CommonConst.RC_NORMAL );
 
 			return controller;
 		}

@@ -35,9 +35,6 @@ namespace ScanToSFUpload.Controller
         private const string OBJ_ATTACHMENT = "Attachment";
         private const string FIELD_PARENT_ID = "ParentId";
 
-        private const int LOG_ERROR = 1;
-        private const int LOG_DEBUG = 3;
-
         private const int PROCESS_INTERVAL = 100;
 
         #endregion
@@ -64,7 +61,7 @@ namespace ScanToSFUpload.Controller
         {
             try
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_DEBUG, "Start:DescribeController::Run", 0);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.DEBUG, "Start:DescribeController::Run", 0);
 
                 List<ColumnSettings> addressMaster;
                 int code = this.ReadAddressMaster(out addressMaster);
@@ -74,8 +71,8 @@ namespace ScanToSFUpload.Controller
                     // caller.
                     this.response.ParamTable["Code"] = code;
                     this.response.ParamTable["ErrorFile"] = ADDRESS_MASTER_NAME;
-                    SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::Run: Error occurred when reading " + ADDRESS_MASTER_NAME + ".", code);
-                    SCCmn.LogManager.GetInstance().Write(LOG_DEBUG, "End  :DescribeController::Run", 0);
+                    SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::Run: Error occurred when reading " + ADDRESS_MASTER_NAME + ".", code);
+                    SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.DEBUG, "End  :DescribeController::Run", 0);
                     return this.response;
                 }
                 // This is stored before the describe call because OnDescribeCompleted prunes and
@@ -95,7 +92,7 @@ namespace ScanToSFUpload.Controller
                     Thread.Sleep(PROCESS_INTERVAL);
                 }
 
-                SCCmn.LogManager.GetInstance().Write(LOG_DEBUG, "End  :DescribeController::Run", 0);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.DEBUG, "End  :DescribeController::Run", 0);
 
                 return this.response;
             }
@@ -104,8 +101,8 @@ namespace ScanToSFUpload.Controller
                 int code = ErrorHandler.HandleException(ex);
                 this.response.ParamTable["Code"] = code;
                 this.response.ParamTable["ErrorMsg"] = ex.Message;
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::Run: " + ex.Message, code);
-                SCCmn.LogManager.GetInstance().Write(LOG_DEBUG, "End  :DescribeController::Run", 0);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::Run: " + ex.Message, code);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.DEBUG, "End  :DescribeController::Run", 0);
 
                 return this.response;
             }
@@ -134,27 +131,27 @@ namespace ScanToSFUpload.Controller
             }
             catch (FileNotFoundException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOFILE);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOFILE);
                 return CommonConst.RC_ADDRESS_MASTER_NOFILE;
             }
             catch (DirectoryNotFoundException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOFILE);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOFILE);
                 return CommonConst.RC_ADDRESS_MASTER_NOFILE;
             }
             catch (UnauthorizedAccessException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOAUTH);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOAUTH);
                 return CommonConst.RC_ADDRESS_MASTER_NOAUTH;
             }
             catch (System.Security.SecurityException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOAUTH);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_NOAUTH);
                 return CommonConst.RC_ADDRESS_MASTER_NOAUTH;
             }
             catch (Exception ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_OTHER);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_OTHER);
                 return CommonConst.RC_ADDRESS_MASTER_OTHER;
             }
 
@@ -233,19 +230,19 @@ namespace ScanToSFUpload.Controller
             }
             catch (XmlException ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_INVALID);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_INVALID);
                 return CommonConst.RC_ADDRESS_MASTER_INVALID;
             }
             catch (Exception ex)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_OTHER);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: " + ex.Message, CommonConst.RC_ADDRESS_MASTER_OTHER);
                 return CommonConst.RC_ADDRESS_MASTER_OTHER;
             }
 
             // A file with no complexType element is treated as a format error.
             if (settings.Count == 0)
             {
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::ReadAddressMaster: Column info is null.", CommonConst.RC_ADDRESS_MASTER_INVALID);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::ReadAddressMaster: Column info is null.", CommonConst.RC_ADDRESS_MASTER_INVALID);
                 return CommonConst.RC_ADDRESS_MASTER_INVALID;
             }
 
@@ -265,7 +262,7 @@ namespace ScanToSFUpload.Controller
                     int code = ErrorHandler.HandleException(e.Error);
                     this.response.ParamTable["Code"] = code;
                     this.response.ParamTable["ErrorMsg"] = e.Error.Message;
-                    SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::OnDescribeCompleted: " + e.Error.Message, code);
+                    SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::OnDescribeCompleted: " + e.Error.Message, code);
                     this.isDone = true;
                     return;
                 }
@@ -406,7 +403,7 @@ namespace ScanToSFUpload.Controller
                 int code = ErrorHandler.HandleException(ex);
                 this.response.ParamTable["Code"] = code;
                 this.response.ParamTable["ErrorMsg"] = ex.Message;
-                SCCmn.LogManager.GetInstance().Write(LOG_ERROR, "Error:DescribeController::OnDescribeCompleted: " + ex.Message, code);
+                SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.ERROR, "Error:DescribeController::OnDescribeCompleted: " + ex.Message, code);
                 this.isDone = true;
             }
         }

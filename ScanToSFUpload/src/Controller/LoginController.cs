@@ -42,7 +42,7 @@ namespace ScanToSFUpload.Controller
                     // A null request is rejected before any settings or network access.
                     response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = 
                         CommonConst.RC_PARAM_ERROR;
-                    manager.Write(LogLevel.CRIT,
+                    manager.Write(LogLevel.ERROR,
                         "Error:LoginController::Run: Param request is null.",
                         CommonConst.RC_PARAM_ERROR);
                     manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
@@ -71,7 +71,7 @@ namespace ScanToSFUpload.Controller
                     response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = ret;
                     response.ParamTable[
                         CommonConst.RESPONSE_KEY_ERROR_FILE] = UserSettingManager.SETTING_FILE_NAME;
-                    manager.Write(LogLevel.CRIT,
+                    manager.Write(LogLevel.ERROR,
                         "Error:LoginController::Run: "
                         + UserSettingManager.SETTING_FILE_NAME + " access error.", ret);
                     manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
@@ -115,7 +115,7 @@ namespace ScanToSFUpload.Controller
                     // the globals are saved, so no session is kept.
                     response.ParamTable[CommonConst.RESPONSE_KEY_CODE] =
                         CommonConst.RC_INVALID_OPERATION_WITH_EXPIRED_PASSWORD;
-                    manager.Write(LogLevel.CRIT,
+                    manager.Write(LogLevel.ERROR,
                         "Error:LoginController::Run: Password is expired.",
                         CommonConst.RC_INVALID_OPERATION_WITH_EXPIRED_PASSWORD);
                     manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
@@ -160,7 +160,7 @@ namespace ScanToSFUpload.Controller
                 response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = errorCode;
                 // The error message carries the raw exception message alongside the code.
                 response.ParamTable[CommonConst.RESPONSE_KEY_ERROR_MSG] = e.Message;
-                manager.Write(LogLevel.CRIT,
+                manager.Write(LogLevel.ERROR,
                     "Error:LoginController::Run: " + e.Message, errorCode);
                 manager.Write(LogLevel.DEBUG, "End  :LoginController::Run", 0);
                 return response;

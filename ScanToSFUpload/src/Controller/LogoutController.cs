@@ -19,14 +19,14 @@ namespace ScanToSFUpload.Controller
 			// Run never throws; any failure becomes a code and message in the response.
 			try 
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "Start:LogoutController::Run", CommonConst.RC_NORMAL );
+				LogManager.GetInstance().Write( LogLevel.DEBUG, "Start:LogoutController::Run", CommonConst.RC_NORMAL );
 
 				LogoutProvider provider = new LogoutProvider();
 				provider.Execute();
 
 				response.ParamTable[CommonConst.RESPONSE_KEY_CODE] = CommonConst.RC_NORMAL;
 
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "End  :LogoutController::Run", CommonConst.RC_NORMAL );
+				LogManager.GetInstance().Write( LogLevel.DEBUG, "End  :LogoutController::Run", CommonConst.RC_NORMAL );
 
 				return response;
 			}
@@ -37,9 +37,9 @@ namespace ScanToSFUpload.Controller
 				response.ParamTable[CommonConst.RESPONSE_KEY_CODE]     = code;
 				response.ParamTable[CommonConst.RESPONSE_KEY_ERROR_MSG] = exc.Message;
 
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:LogoutController::Run: " + exc.Message, code );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:LogoutController::Run: " + exc.Message, code );
 				// The End entry is written on both paths, so Start and End entries pair up.
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_INFO, "End  :LogoutController::Run", CommonConst.RC_NORMAL );
+				LogManager.GetInstance().Write( LogLevel.DEBUG, "End  :LogoutController::Run", CommonConst.RC_NORMAL );
 
 				return response;
 			}

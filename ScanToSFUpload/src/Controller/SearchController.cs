@@ -65,15 +65,15 @@ namespace ScanToSFUpload.Controller
         {
             try
             {
-                LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "Start:SearchController::Run");
+                LogManager.GetInstance().Write(LogLevel.DEBUG, "Start:SearchController::Run");
 
                 // Validate request
                 if (request == null || request.ParamTable["ObjName"] == null || request.ParamTable["SearchNum"] == null)
                 {
                     response.ParamTable["Code"] = ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
-                    LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::Run: Param request is invalid.",
+                    LogManager.GetInstance().Write(LogLevel.ERROR, "Error:SearchController::Run: Param request is invalid.",
                         ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
-                    LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
+                    LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :SearchController::Run");
                     return response;
                 }
 
@@ -93,9 +93,9 @@ namespace ScanToSFUpload.Controller
                 if (GlobalInfo.ColumnInfo == null)
                 {
                     response.ParamTable["Code"] = ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
-                    LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::Run: Column setting is null.",
+                    LogManager.GetInstance().Write(LogLevel.ERROR, "Error:SearchController::Run: Column setting is null.",
                         ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
-                    LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
+                    LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :SearchController::Run");
                     return response;
                 }
                 ColumnSettings col = null;
@@ -112,9 +112,9 @@ namespace ScanToSFUpload.Controller
                 if (col == null)
                 {
                     response.ParamTable["Code"] = ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN;
-                    LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::Run: Invalid object name.",
+                    LogManager.GetInstance().Write(LogLevel.ERROR, "Error:SearchController::Run: Invalid object name.",
                         ErrorHandler.SystemErrors.ERR_WITHOUT_LOGIN);
-                    LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
+                    LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :SearchController::Run");
                     return response;
                 }
 
@@ -254,7 +254,7 @@ namespace ScanToSFUpload.Controller
                     Thread.Sleep(100);
                 }
 
-                LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
+                LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :SearchController::Run");
                 return response;
             }
             catch (Exception e)
@@ -265,9 +265,9 @@ namespace ScanToSFUpload.Controller
                 response.ParamTable["Code"] = code;
                 response.ParamTable["ErrorMsg"] = e.Message;
 
-                LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::Run: " + e.Message,
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:SearchController::Run: " + e.Message,
                     code);
-                LogManager.GetInstance().Write((int)LogManager.LogLevel.Info, "End  :SearchController::Run");
+                LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :SearchController::Run");
                 return response;
             }
         }
@@ -289,7 +289,7 @@ namespace ScanToSFUpload.Controller
                     response.ParamTable["Code"] = code;
                     response.ParamTable["ErrorMsg"] = e.Error.Message;
 
-                    LogManager.GetInstance().Write((int)LogManager.LogLevel.Error,
+                    LogManager.GetInstance().Write(LogLevel.ERROR,
                         "Error:SearchController::OnQueryCompleted: " + e.Error.Message, code);
                     isDone = true;
                     return;
@@ -361,7 +361,7 @@ namespace ScanToSFUpload.Controller
                 response.ParamTable["Code"] = code;
                 response.ParamTable["ErrorMsg"] = exp.Message;
 
-                LogManager.GetInstance().Write((int)LogManager.LogLevel.Error, "Error:SearchController::OnQueryCompleted: " + exp.Message,
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:SearchController::OnQueryCompleted: " + exp.Message,
                     code);
                 isDone = true;
             }

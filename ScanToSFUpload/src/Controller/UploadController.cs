@@ -41,7 +41,7 @@ namespace ScanToSFUpload.Controller
         {
             try
             {
-                LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, "Start:UploadController::Run");
+                LogManager.GetInstance().Write(LogLevel.DEBUG, "Start:UploadController::Run");
 
                 //パラメータチェック
                 if (request == null || request.ParamTable["ChatterInfo"] == null || request.ParamTable["StartIndex"] == null)
@@ -53,8 +53,8 @@ namespace ScanToSFUpload.Controller
                     response.ParamTable["ErrorMsg"] = "";
                     response.ParamTable["ErrorFile"] = "";
                     response.ParamTable["ReturnIdx"] = Convert.ToUInt32(0);
-                    LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::Run: Param request is invalid.", CommonConst.RC_PARAM_ERROR);
-                    LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, "End  :UploadController::Run");
+                    LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::Run: Param request is invalid.", CommonConst.RC_PARAM_ERROR);
+                    LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :UploadController::Run");
                     return response;
                 }
 
@@ -71,8 +71,8 @@ namespace ScanToSFUpload.Controller
                     response.ParamTable["ErrorMsg"] = "";
                     response.ParamTable["ErrorFile"] = "";
                     response.ParamTable["ReturnIdx"] = Convert.ToUInt32(0);
-                    LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::Run: Param request is invalid. Invalid start index.", CommonConst.RC_PARAM_ERROR);
-                    LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, "End  :UploadController::Run");
+                    LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::Run: Param request is invalid. Invalid start index.", CommonConst.RC_PARAM_ERROR);
+                    LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :UploadController::Run");
                     return response;
                 }
 
@@ -90,8 +90,8 @@ namespace ScanToSFUpload.Controller
                         response.ParamTable["ErrorFile"] = Path.GetFileName(info.FilePath);
                         response.ParamTable["ErrorMsg"] = errorMsg;
                         response.ParamTable["ReturnIdx"] = Convert.ToUInt32(index);
-                        LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::Run: Upload file access error.", ret);
-                        LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, "End  :UploadController::Run");
+                        LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::Run: Upload file access error.", ret);
+                        LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :UploadController::Run");
                         return response;
                     }
                 }
@@ -138,7 +138,7 @@ namespace ScanToSFUpload.Controller
                     response.ParamTable["ReturnIdx"] = Convert.ToUInt32(chatterInfoList.Count);
                 }
                         
-                LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, "End  :UploadController::Run");
+                LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :UploadController::Run");
 
                 return response;
             }
@@ -152,8 +152,8 @@ namespace ScanToSFUpload.Controller
                 {
                     response.ParamTable["ReturnIdx"] = Convert.ToUInt32(0);
                 }
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::Run: " + ex.Message, errCode);
-                LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, "End  :UploadController::Run");
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::Run: " + ex.Message, errCode);
+                LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :UploadController::Run");
                 return response;
             }
         }
@@ -182,26 +182,26 @@ namespace ScanToSFUpload.Controller
             {
                 // A missing file and a missing folder both map to RC_UPLOAD_NOFILE.
                 errorMsg = ex.Message;
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOFILE);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOFILE);
                 return CommonConst.RC_UPLOAD_NOFILE;
             }
             catch (DirectoryNotFoundException ex)
             {
                 errorMsg = ex.Message;
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOFILE);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOFILE);
                 return CommonConst.RC_UPLOAD_NOFILE;
             }
             catch (UnauthorizedAccessException ex)
             {
                 // File system denial and a .NET security denial both map to RC_UPLOAD_NOAUTH.
                 errorMsg = ex.Message;
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOAUTH);
                 return CommonConst.RC_UPLOAD_NOAUTH;
             }
             catch (SecurityException ex)
             {
                 errorMsg = ex.Message;
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_NOAUTH);
                 return CommonConst.RC_UPLOAD_NOAUTH;
             }
             catch (Exception ex)
@@ -209,7 +209,7 @@ namespace ScanToSFUpload.Controller
                 // Everything else ends up here, such as a sharing violation, an empty or null
                 // path, or an invalid path format.
                 errorMsg = ex.Message;
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadController::CheckFile: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
                 return CommonConst.RC_UPLOAD_OTHER_ERROR;
             }
         }

@@ -44,7 +44,7 @@ namespace ScanToSFUpload.DataAccess
 
 			if (ErrorHandler.IsSessionTimeout(e))
 			{
-				LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_ERROR, "Error:BaseProvider::HandleSessionTimeoutAsync: Session timout. Auto relogin and retrying...", -1);
+				LogManager.GetInstance().Write(LogLevel.ERROR, "Error:BaseProvider::HandleSessionTimeoutAsync: Session timout. Auto relogin and retrying...", -1);
 				// Attached per relogin and removed in OnReLoginCompleted, so each session timeout
 				// gets one callback.
 				SforceProxy.GetInstance().loginCompleted += new loginCompletedEventHandler(OnReLoginCompleted);
@@ -94,7 +94,7 @@ namespace ScanToSFUpload.DataAccess
 			// Stopped first because a Forms timer repeats every Interval, and the timeout must be
 			// reported only once.
 			StopTimer();
-			LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_ERROR, "Error:BaseProvider::timer_Tick: Client timeout occurred.", -1);
+			LogManager.GetInstance().Write(LogLevel.ERROR, "Error:BaseProvider::timer_Tick: Client timeout occurred.", -1);
 			InvokeTimeoutEvent();
 		}
 
@@ -112,7 +112,7 @@ namespace ScanToSFUpload.DataAccess
 
 			if (e.Error != null)
 			{
-				LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_ERROR, "Error:BaseProvider::OnReLoginCompleted: Auto relogin failed." + e.Error.Message, -1);
+				LogManager.GetInstance().Write(LogLevel.ERROR, "Error:BaseProvider::OnReLoginCompleted: Auto relogin failed." + e.Error.Message, -1);
 				InvokeFailedEvent();
 			}
 			else
@@ -121,12 +121,12 @@ namespace ScanToSFUpload.DataAccess
 				// so it is treated as a failure.
 				if (e.Result.passwordExpired)
 				{
-					LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_ERROR, "Error:BaseProvider::OnReLoginCompleted: Auto relogin failed. Pasword expired.", -1);
+					LogManager.GetInstance().Write(LogLevel.ERROR, "Error:BaseProvider::OnReLoginCompleted: Auto relogin failed. Pasword expired.", -1);
 					InvokeFailedEvent();
 				}
 				else
 				{
-					LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, "Auto relogin done.", CommonConst.RC_NORMAL);
+					LogManager.GetInstance().Write(LogLevel.DEBUG, "Auto relogin done.", CommonConst.RC_NORMAL);
 					// The proxy must carry the new URL and session before DoRequestAsync sends the
 					// retried request.
 					SforceProxy.GetInstance().UpdateProxy(e.Result.serverUrl, e.Result.sessionId);

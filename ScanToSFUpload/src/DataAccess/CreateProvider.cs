@@ -108,7 +108,7 @@ namespace ScanToSFUpload.DataAccess
             if (e.Error != null)
             {
                 STOCSCmn.Utilities.LogManager.GetInstance().Write(
-                    STOCSCmn.Utilities.LogLevel.CRIT,
+                    STOCSCmn.Utilities.LogLevel.ERROR,
                         "Error:CreateProvider::OnCreateCompleted: " + e.Error.Message, -1);
 
                 HandleSessionTimeoutAsync(e.Error);

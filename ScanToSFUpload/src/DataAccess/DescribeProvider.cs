@@ -133,7 +133,7 @@ namespace ScanToSFUpload.DataAccess
             if (e.Error != null)
             {
                 STOCSCmn.Utilities.LogManager.GetInstance().Write(
-                    STOCSCmn.Utilities.LogLevel.CRIT,
+                    STOCSCmn.Utilities.LogLevel.ERROR,
                         "Error:DescribeProvider::OnDescribeGlobalCompleted: " + e.Error.Message, -1);
                 HandleSessionTimeoutAsync(e.Error);
                 return;
@@ -204,7 +204,7 @@ namespace ScanToSFUpload.DataAccess
             if (e.Error != null)
             {
                 STOCSCmn.Utilities.LogManager.GetInstance().Write(
-                    STOCSCmn.Utilities.LogLevel.CRIT,
+                    STOCSCmn.Utilities.LogLevel.ERROR,
                         "Error:DescribeProvider::OnDescribeSObjectsCompleted: " + e.Error.Message, -1);
                 HandleSessionTimeoutAsync(e.Error);
                 return;

@@ -44,7 +44,7 @@ namespace ScanToSFUpload.DataAccess
         {
             //ログイン開始
             string message = string.Format("Start:LoginProvider::login " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
-            LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
+            LogManager.GetInstance().Write(LogLevel.DEBUG, message);
 
             // Runs synchronously and starts no timer, unlike QueryProvider, so the empty timeout
             // and failure overrides below are not reached from here. Exceptions from login go to
@@ -53,7 +53,7 @@ namespace ScanToSFUpload.DataAccess
 
             //ログイン終了
             message = string.Format("End  :LoginProvider::login " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
-            LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
+            LogManager.GetInstance().Write(LogLevel.DEBUG, message);
 
             // A login failure arrives as an exception, not as a flag in this result.
             return loginResult;

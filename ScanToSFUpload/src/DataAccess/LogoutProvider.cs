@@ -1,5 +1,6 @@
 using System;
 using ScanToSFUpload.Utilities;
+using STOCSCmn.Utilities;
 
 namespace ScanToSFUpload.DataAccess
 {
@@ -17,14 +18,14 @@ namespace ScanToSFUpload.DataAccess
 		{
 			string msgParam = String.Format("Start:LogoutProvider::logout time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
 
-			STOCSCmn.Utilities.LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, msgParam, CommonConst.RC_NORMAL);
+			STOCSCmn.Utilities.LogManager.GetInstance().Write(LogLevel.DEBUG, msgParam, CommonConst.RC_NORMAL);
 
 			// Exceptions from logout are not caught here and reach the caller.
 			SforceProxy.GetInstance().logout();
 
 			msgParam = String.Format("End  :LogoutProvider::logout time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
 
-			STOCSCmn.Utilities.LogManager.GetInstance().Write(DefineParam.Logging.LOG_TYPE_INFO, msgParam, CommonConst.RC_NORMAL);
+			STOCSCmn.Utilities.LogManager.GetInstance().Write(LogLevel.DEBUG, msgParam, CommonConst.RC_NORMAL);
 		}
 
 		#region Abstract Method

@@ -65,7 +65,7 @@ namespace ScanToSFUpload.DataAccess
 
             //検索開始
             string message = string.Format("Start:QueryProvider::queryAsync " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
-            LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
+            LogManager.GetInstance().Write(LogLevel.DEBUG, message);
 
             SforceProxy.GetInstance().queryAsync(queryCondition);
         }
@@ -79,7 +79,7 @@ namespace ScanToSFUpload.DataAccess
         {
             //検索終了
             string message = string.Format("End  :QueryProvider::queryAsync " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
-            LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
+            LogManager.GetInstance().Write(LogLevel.DEBUG, message);
 
             SforceProxy.GetInstance().queryCompleted -= new queryCompletedEventHandler(OnQueryCompleted);
             // Stopped before the result is handled so a timeout cannot fire for a call that has
@@ -89,7 +89,7 @@ namespace ScanToSFUpload.DataAccess
             {
                 // On error, queryCompletedEvent is not raised from this method.
                 HandleSessionTimeoutAsync(e.Error);
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:QueryProvider::OnQueryCompleted: " + e.Error.Message, -1);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:QueryProvider::OnQueryCompleted: " + e.Error.Message, -1);
                 return;
             }
             // A single page is passed on unchanged, including the server's own result fields.
@@ -107,7 +107,7 @@ namespace ScanToSFUpload.DataAccess
                 }
                 //検索開始
                 message = string.Format("Start:QueryProvider::queryMoreAsync " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
-                LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
+                LogManager.GetInstance().Write(LogLevel.DEBUG, message);
 
                 SforceProxy.GetInstance().queryMoreCompleted += new queryMoreCompletedEventHandler(OnQueryMoreCompleted);
                 SforceProxy.GetInstance().queryMoreAsync(e.Result.queryLocator);
@@ -127,14 +127,14 @@ namespace ScanToSFUpload.DataAccess
         {
             //追加検索終了
             string message = string.Format("End  :QueryProvider::queryMoreAsync " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
-            LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
+            LogManager.GetInstance().Write(LogLevel.DEBUG, message);
 
             StopTimer();
             if (e.Error != null)
             {
                 SforceProxy.GetInstance().queryMoreCompleted -= new queryMoreCompletedEventHandler(OnQueryMoreCompleted);
                 HandleSessionTimeoutAsync(e.Error);
-                LogManager.GetInstance().Write(LogManager.LogLevel.ERROR, "Error:QueryProvider::OnQueryMoreCompleted: " + e.Error.Message, -1);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:QueryProvider::OnQueryMoreCompleted: " + e.Error.Message, -1);
                 return;
             }
 
@@ -153,7 +153,7 @@ namespace ScanToSFUpload.DataAccess
             {
                 //検索開始
                 message = string.Format("Start:QueryProvider::queryMoreAsync " + "time={0:yyyy/MM/dd HH:mm:ss.fff}", DateTime.Now);
-                LogManager.GetInstance().Write(LogManager.LogLevel.DEBUG, message);
+                LogManager.GetInstance().Write(LogLevel.DEBUG, message);
 
                 // The queryMore handler stays attached for the next page, which gets its own
                 // timeout.

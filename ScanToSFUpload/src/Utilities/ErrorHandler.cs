@@ -419,7 +419,7 @@ namespace ScanToSFUpload.Utilities
             }
             catch (Exception e)
             {
-                LogManager.GetInstance().Write(LogLevel.CRIT, "Error:ErrorHandler::IsGuestAccount: " + e.Message, -1);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:ErrorHandler::IsGuestAccount: " + e.Message, -1);
                 // Any failure here is logged and treated as not a guest.
                 return false;
             }

@@ -70,12 +70,12 @@ namespace ScanToSFUpload.Utilities
 				}
 				catch ( UnauthorizedAccessException uae)
 				{
-					LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Create: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+					LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Create: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
 					return CommonConst.RC_USER_SETTING_NOAUTH;
 				}
 				catch ( System.Exception exc )
 				{
-					LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Create: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
+					LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Create: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
 					return CommonConst.RC_USER_SETTING_OTHER;
 				}
 			}
@@ -153,17 +153,17 @@ namespace ScanToSFUpload.Utilities
 			}
 			catch ( UnauthorizedAccessException uae )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Save: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
 				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( System.Security.SecurityException se )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + se.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Save: " + se.Message, CommonConst.RC_USER_SETTING_NOAUTH );
 				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( System.Exception exc )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Save: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Save: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
 				return CommonConst.RC_USER_SETTING_OTHER;
 			}
 		}
@@ -200,7 +200,7 @@ namespace ScanToSFUpload.Utilities
 								// warning.
 								if ( !int.TryParse( reader.GetAttribute( ATT_VALUE ), out value ) )
 								{
-									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid addTimeout value.", CommonConst.RC_NORMAL  );
+									LogManager.GetInstance().Write( LogLevel.WARN, "Warn :UserSettingManager::Get: Invalid addTimeout value.", CommonConst.RC_NORMAL  );
 								}
 								else
 								{
@@ -212,7 +212,7 @@ namespace ScanToSFUpload.Utilities
 									}
 									else
 									{
-										LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: addTimeout value is too small.", CommonConst.RC_NORMAL );
+										LogManager.GetInstance().Write( LogLevel.WARN, "Warn :UserSettingManager::Get: addTimeout value is too small.", CommonConst.RC_NORMAL );
 									}
 								}
 							}
@@ -221,7 +221,7 @@ namespace ScanToSFUpload.Utilities
 								int value;
 								if ( !int.TryParse( reader.GetAttribute( ATT_VALUE ), out value ) )
 								{
-									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid timeout value.", CommonConst.RC_NORMAL  );
+									LogManager.GetInstance().Write( LogLevel.WARN, "Warn :UserSettingManager::Get: Invalid timeout value.", CommonConst.RC_NORMAL  );
 								}
 								else
 								{
@@ -231,7 +231,7 @@ namespace ScanToSFUpload.Utilities
 									}
 									else
 									{
-										LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: timeout value is too small.", CommonConst.RC_NORMAL  );
+										LogManager.GetInstance().Write( LogLevel.WARN, "Warn :UserSettingManager::Get: timeout value is too small.", CommonConst.RC_NORMAL  );
 									}
 								}
 							}
@@ -250,7 +250,7 @@ namespace ScanToSFUpload.Utilities
 								}
 								else
 								{
-									LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_WARN, "Warn :UserSettingManager::Get: Invalid autoCloseAfterUpload value.", CommonConst.RC_NORMAL  );
+									LogManager.GetInstance().Write( LogLevel.WARN, "Warn :UserSettingManager::Get: Invalid autoCloseAfterUpload value.", CommonConst.RC_NORMAL  );
 								}
 							}
 						}
@@ -262,22 +262,22 @@ namespace ScanToSFUpload.Utilities
 			}
 			catch ( UnauthorizedAccessException uae )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Get: " + uae.Message, CommonConst.RC_USER_SETTING_NOAUTH );
 				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( System.Security.SecurityException se )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + se.Message, CommonConst.RC_USER_SETTING_NOAUTH );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Get: " + se.Message, CommonConst.RC_USER_SETTING_NOAUTH );
 				return CommonConst.RC_USER_SETTING_NOAUTH;
 			}
 			catch ( XmlException xe )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + xe.Message, CommonConst.RC_USER_SETTING_INVALID );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Get: " + xe.Message, CommonConst.RC_USER_SETTING_INVALID );
 				return CommonConst.RC_USER_SETTING_INVALID;
 			}
 			catch ( System.Exception exc )
 			{
-				LogManager.GetInstance().Write( DefineParam.Logging.LOG_TYPE_ERROR, "Error:UserSettingManager::Get: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
+				LogManager.GetInstance().Write( LogLevel.ERROR, "Error:UserSettingManager::Get: " + exc.Message, CommonConst.RC_USER_SETTING_OTHER );
 				return CommonConst.RC_USER_SETTING_OTHER;
 			}
 		}

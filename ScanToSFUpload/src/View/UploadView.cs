@@ -433,7 +433,7 @@ namespace ScanToSFUpload.View
                 this.errorMsg = ex.Message;
                 this.errorFile = this.chatterInfoList[this.currentChatterIdx].FilePath;
                 this.isUploadingDone = true;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::UploadView_Load: " + this.errorMsg, this.resultCode);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::UploadView_Load: " + this.errorMsg, this.resultCode);
                 this.Close();
             }
         }
@@ -585,7 +585,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = fnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + fnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + fnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
                 changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
@@ -593,7 +593,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = dnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + dnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + dnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
                 changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
@@ -601,7 +601,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = uae.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + uae.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + uae.Message, CommonConst.RC_UPLOAD_NOAUTH);
                 changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
@@ -609,7 +609,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = se.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + se.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + se.Message, CommonConst.RC_UPLOAD_NOAUTH);
                 changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
@@ -617,7 +617,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = ome.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ome.Message, CommonConst.RC_ERROR_MEMORY);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ome.Message, CommonConst.RC_ERROR_MEMORY);
                 changeCode = CommonConst.RC_ERROR_MEMORY;
                 return null;
             }
@@ -625,7 +625,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = ex.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToFeedPost: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
                 changeCode = CommonConst.RC_UPLOAD_OTHER_ERROR;
                 return null;
             }
@@ -665,7 +665,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = fnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + fnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + fnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
                 changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
@@ -673,7 +673,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = dnfe.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + dnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + dnfe.Message, CommonConst.RC_UPLOAD_NOFILE);
                 changeCode = CommonConst.RC_UPLOAD_NOFILE;
                 return null;
             }
@@ -681,7 +681,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = uae.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + uae.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + uae.Message, CommonConst.RC_UPLOAD_NOAUTH);
                 changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
@@ -689,7 +689,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = se.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + se.Message, CommonConst.RC_UPLOAD_NOAUTH);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + se.Message, CommonConst.RC_UPLOAD_NOAUTH);
                 changeCode = CommonConst.RC_UPLOAD_NOAUTH;
                 return null;
             }
@@ -697,7 +697,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = ome.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ome.Message, CommonConst.RC_ERROR_MEMORY);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ome.Message, CommonConst.RC_ERROR_MEMORY);
                 changeCode = CommonConst.RC_ERROR_MEMORY;
                 return null;
             }
@@ -705,7 +705,7 @@ namespace ScanToSFUpload.View
             {
                 this.errorMsg = ex.Message;
                 this.errorFile = info.FilePath;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::ChatterToAttachment: " + ex.Message, CommonConst.RC_UPLOAD_OTHER_ERROR);
                 changeCode = CommonConst.RC_UPLOAD_OTHER_ERROR;
                 return null;
             }
@@ -730,7 +730,7 @@ namespace ScanToSFUpload.View
                     this.resultCode = ErrorHandler.HandleException(e.Error);
                     this.errorMsg = e.Error.Message;
                     this.errorFile = this.chatterInfoList[this.currentChatterIdx].FilePath;
-                    LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::OnCreateCompleted: " + this.errorMsg, this.resultCode);
+                    LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::OnCreateCompleted: " + this.errorMsg, this.resultCode);
                 }
                 else if (!(e.Result[0].success))
                 {
@@ -739,7 +739,7 @@ namespace ScanToSFUpload.View
                     this.resultCode = ErrorHandler.HandleStatusErrorCode(e.Result[0].errors[0].statusCode);
                     this.errorMsg = e.Result[0].errors[0].message;
                     this.errorFile = this.chatterInfoList[this.currentChatterIdx].FilePath;
-                    LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::OnCreateCompleted: " + this.errorMsg, this.resultCode);
+                    LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::OnCreateCompleted: " + this.errorMsg, this.resultCode);
                 }
 
                 // resultCode was last set by ChatterToSObject before this request. Only the two
@@ -820,7 +820,7 @@ namespace ScanToSFUpload.View
                 this.errorMsg = ex.Message;
                 this.errorFile = this.chatterInfoList[this.currentChatterIdx].FilePath;
                 this.isUploadingDone = true;
-                LogManager.GetInstance().Write(STOCSCmn.DefineCmn.LogLevel.ERROR, "Error:UploadView::OnCreateCompleted: " + this.errorMsg, this.resultCode);
+                LogManager.GetInstance().Write(LogLevel.ERROR, "Error:UploadView::OnCreateCompleted: " + this.errorMsg, this.resultCode);
                 this.Close();
             }
         }
