@@ -6,7 +6,6 @@ using STOCSCmn.Utilities;
 
 namespace ScanToSFUpload
 {
-	// change proxy to be a singleton, and named SforceProxy for proper naming convention
 	class SforceProxy : sforce.SforceService
 	{
 		/// <summary>

@@ -35,8 +35,6 @@ namespace ScanToSFUpload.Controller
         private const string OBJ_ATTACHMENT = "Attachment";
         private const string FIELD_PARENT_ID = "ParentId";
 
-        private const int PROCESS_INTERVAL = 100;
-
         #endregion
 
         #region Variables
@@ -89,7 +87,7 @@ namespace ScanToSFUpload.Controller
                 while (!this.isDone)
                 {
                     Application.DoEvents();
-                    Thread.Sleep(PROCESS_INTERVAL);
+                    Thread.Sleep(CommonConst.WAIT_INTERVAL);
                 }
 
                 SCCmn.LogManager.GetInstance().Write(SCCmn.LogLevel.DEBUG, "End  :DescribeController::Run", 0);
@@ -162,7 +160,7 @@ namespace ScanToSFUpload.Controller
                     // With no resolver, external DTDs and entities referenced by the file are not
                     // fetched.
                     xr.XmlResolver = null;
-                    ColumnSettings list = null;
+                    ColumnSettings setting = null;
 
                     while (xr.Read())
                     {
@@ -170,47 +168,47 @@ namespace ScanToSFUpload.Controller
                         {
                             if (xr.LocalName.Equals(NODE_COMPLEX_TYPE))
                             {
-                                list = new ColumnSettings();
-                                list.ColumList = new List<string>();
-                                list.LabelList = new List<string>();
-                                list.ColumSizeList = new List<int>();
-                                list.FromObjectList = new List<string>();
-                                list.SearchabeList = new List<bool>();
-                                list.TypeList = new List<string>();
-                                list.ObjectName = xr.GetAttribute(ATT_NAME);
+                                setting = new ColumnSettings();
+                                setting.ColumList = new List<string>();
+                                setting.LabelList = new List<string>();
+                                setting.ColumSizeList = new List<int>();
+                                setting.FromObjectList = new List<string>();
+                                setting.SearchabeList = new List<bool>();
+                                setting.TypeList = new List<string>();
+                                setting.ObjectName = xr.GetAttribute(ATT_NAME);
                             }
                             else if (xr.LocalName.Equals(NODE_ELEMENT))
                             {
                                 // This node must be in "complexType" element
-                                // If not, consouder as error
+                                // If not, consider as error
 
-                                list.ColumList.Add(xr.GetAttribute(ATT_NAME));
-                                string w = xr.GetAttribute(ATT_WIDTH);
-                                int wi;
+                                setting.ColumList.Add(xr.GetAttribute(ATT_NAME));
+                                string widthText = xr.GetAttribute(ATT_WIDTH);
+                                int width;
                                 // A width that is missing or not an integer rejects the whole
                                 // file. Settings may still hold the objects read so far.
-                                if (!int.TryParse(w, out wi))
+                                if (!int.TryParse(widthText, out width))
                                 {
                                     return CommonConst.RC_ADDRESS_MASTER_INVALID;
                                 }
-                                list.ColumSizeList.Add(wi);
-                                list.FromObjectList.Add(xr.GetAttribute(ATT_FROM_OBJ));
-                                string s = xr.GetAttribute(ATT_SEARCHABLE);
+                                setting.ColumSizeList.Add(width);
+                                setting.FromObjectList.Add(xr.GetAttribute(ATT_FROM_OBJ));
+                                string searchable = xr.GetAttribute(ATT_SEARCHABLE);
                                 // searchable must be exactly "0" or "1". Any other text, including
                                 // a missing attribute, is a format error.
-                                if (ATT_FALSE.Equals(s))
+                                if (ATT_FALSE.Equals(searchable))
                                 {
-                                    list.SearchabeList.Add(false);
+                                    setting.SearchabeList.Add(false);
                                 }
-                                else if (ATT_TRUE.Equals(s))
+                                else if (ATT_TRUE.Equals(searchable))
                                 {
-                                    list.SearchabeList.Add(true);
+                                    setting.SearchabeList.Add(true);
                                 }
                                 else
                                 {
                                     return CommonConst.RC_ADDRESS_MASTER_INVALID;
                                 }
-                                list.TypeList.Add(xr.GetAttribute(ATT_TYPE));
+                                setting.TypeList.Add(xr.GetAttribute(ATT_TYPE));
                             }
                         }
                         else if (xr.NodeType == XmlNodeType.EndElement)
@@ -222,7 +220,7 @@ namespace ScanToSFUpload.Controller
                             if (xr.LocalName.Equals(NODE_COMPLEX_TYPE))
                             {
                                 // Needed for add to settings only one time
-                                settings.Add(list);
+                                settings.Add(setting);
                             }
                         }
                     }

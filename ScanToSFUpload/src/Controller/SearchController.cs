@@ -80,7 +80,7 @@ namespace ScanToSFUpload.Controller
                 string objName = request.ParamTable["ObjName"].ToString();
                 // Unboxing cast, so the table must hold a boxed uint; any other numeric type
                 // throws InvalidCastException, which the catch turns into an error code.
-                uint SearchNum = (uint)request.ParamTable["SearchNum"];
+                uint searchNum = (uint)request.ParamTable["SearchNum"];
                 string strSearch = string.Empty;
                 if (request.ParamTable["StrSearch"] != null)
                 {
@@ -159,10 +159,10 @@ namespace ScanToSFUpload.Controller
                     // Consecutive spaces give empty parts, which are skipped. Each word must match
                     // some searchable column (Or inside a group) and every word must match (And
                     // between groups).
-                    string[] strprts = strSearch.Split(SPACE);
-                    foreach (string strprt in strprts)
+                    string[] words = strSearch.Split(SPACE);
+                    foreach (string word in words)
                     {
-                        if (!string.IsNullOrEmpty(strprt))
+                        if (!string.IsNullOrEmpty(word))
                         {
                             query.Append(LEFT_BRACKET);
                             // Each searchable column appends a trailing Or, stripped after this
@@ -187,7 +187,7 @@ namespace ScanToSFUpload.Controller
                                     {
                                         query.Append(EQUAL);
                                         query.Append(QUOTE);
-                                        query.Append(ConvertSpecialChar(strprt));
+                                        query.Append(ConvertSpecialChar(word));
                                         query.Append(QUOTE);
                                     }
                                     else
@@ -195,7 +195,7 @@ namespace ScanToSFUpload.Controller
                                         query.Append(LIKE);
                                         query.Append(QUOTE);
                                         query.Append(PERCENT);
-                                        query.Append(ConvertSpecialChar(strprt));
+                                        query.Append(ConvertSpecialChar(word));
                                         query.Append(PERCENT);
                                         query.Append(QUOTE);
                                     }
@@ -239,7 +239,7 @@ namespace ScanToSFUpload.Controller
                 #endregion
 
                 query.Append(LIMIT);
-                query.Append(SearchNum);
+                query.Append(searchNum);
 
                 QueryProvider provider = new QueryProvider(query.ToString());
                 // The handler is attached before the call starts so the completion cannot be
@@ -251,7 +251,7 @@ namespace ScanToSFUpload.Controller
                 while (!isDone)
                 {
                     Application.DoEvents();
-                    Thread.Sleep(100);
+                    Thread.Sleep(CommonConst.WAIT_INTERVAL);
                 }
 
                 LogManager.GetInstance().Write(LogLevel.DEBUG, "End  :SearchController::Run");
@@ -297,8 +297,8 @@ namespace ScanToSFUpload.Controller
 
                 // An Id is added for every record; a row is added only when a ColumnSettings entry
                 // matches the record's type name.
-                List<List<string>> SearchResolt = new List<List<string>>();
-                List<string> SearchIds = new List<string>();
+                List<List<string>> searchResult = new List<List<string>>();
+                List<string> searchIds = new List<string>();
 
                 // No matching records leaves both lists empty and still reports Code 0.
                 if (e.Result.records != null)
@@ -307,14 +307,14 @@ namespace ScanToSFUpload.Controller
                     {
                         List<string> row = new List<string>();
 
-                        SearchIds.Add(record.Id);
+                        searchIds.Add(record.Id);
 
                         foreach (ColumnSettings col in GlobalInfo.ColumnInfo)
                         {
-                            Type rcrtype = record.GetType();
+                            Type recordType = record.GetType();
                             // The sObject subclass name, e.g. Account, must equal ObjectName
                             // exactly.
-                            if (rcrtype.Name.Equals(col.ObjectName))
+                            if (recordType.Name.Equals(col.ObjectName))
                             {
                                 for (int i = 0; i < col.ColumList.Count; i++)
                                 {
@@ -323,7 +323,7 @@ namespace ScanToSFUpload.Controller
                                         // Property names are looked up case-sensitively by
                                         // reflection; a name with no matching property throws, and
                                         // the error is reported through the catch.
-                                        object objFrom = rcrtype.InvokeMember(col.FromObjectList[i], BindingFlags.GetProperty, null, record, null);
+                                        object objFrom = recordType.InvokeMember(col.FromObjectList[i], BindingFlags.GetProperty, null, record, null);
                                         if (objFrom != null)
                                         {
                                             Type objFromType = objFrom.GetType();
@@ -339,19 +339,19 @@ namespace ScanToSFUpload.Controller
                                     }
                                     else
                                     {
-                                        object obj = rcrtype.InvokeMember(col.ColumList[i], BindingFlags.GetProperty, null, record, null);
+                                        object obj = recordType.InvokeMember(col.ColumList[i], BindingFlags.GetProperty, null, record, null);
                                         row.Add(ConvertObjToString(obj, col.TypeList[i]));
                                     }
                                 }
-                                SearchResolt.Add(row);
+                                searchResult.Add(row);
                                 break;
                             }
                         }
                     }
                 }
 
-                response.ParamTable["SearchResult"] = SearchResolt;
-                response.ParamTable["SearchIds"] = SearchIds;
+                response.ParamTable["SearchResult"] = searchResult;
+                response.ParamTable["SearchIds"] = searchIds;
                 response.ParamTable["Code"] = CommonConst.RC_NORMAL;
                 isDone = true;
             }

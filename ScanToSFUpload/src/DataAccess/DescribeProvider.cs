@@ -153,9 +153,9 @@ namespace ScanToSFUpload.DataAccess
                     isChatterEnabled = true;
                 }
 
-                foreach (ColumnSettings child in GlobalInfo.ColumnInfo)
+                foreach (ColumnSettings setting in GlobalInfo.ColumnInfo)
                 {
-                    if (result.name.Equals(child.ObjectName))
+                    if (result.name.Equals(setting.ObjectName))
                     {
                         objects.Add(result.name);
                         break;

@@ -22,14 +22,8 @@ namespace ScanToSFUpload.Utilities
         /// null.
         /// </summary>
         private static List<ColumnSettings> columnInfo;
-        /// <summary>
-        /// Milliseconds: 10*60*1000 = 600000, ten minutes.
-        /// </summary>
-        private static int addTimeout = 10*60*1000;
-        /// <summary>
-        /// Milliseconds: 30*1000 = 30000, thirty seconds.
-        /// </summary>
-        private static int timeout = 30*1000;
+        private static int addTimeout = CommonConst.ADD_TIMEOUT_DEFAULT;
+        private static int timeout = CommonConst.TIMEOUT_DEFAULT;
         private static bool autoCloseAfterUpload = false;
         #endregion
 

@@ -979,16 +979,16 @@ namespace ScanToSFUpload.View
             // With bRevert zero, GetSystemMenu returns the form's own menu for changing. Greying
             // SC_CLOSE also greys the title-bar X. Reading Handle creates the window handle if it
             // does not exist yet.
-            IntPtr hWnd = GetSystemMenu(this.Handle, System.IntPtr.Zero);
-            if (hWnd != System.IntPtr.Zero)
+            IntPtr hMenu = GetSystemMenu(this.Handle, System.IntPtr.Zero);
+            if (hMenu != System.IntPtr.Zero)
             {
                 if (status)
                 {
-                    EnableMenuItem(hWnd, SC_CLOSE, MF_ENABLED);
+                    EnableMenuItem(hMenu, SC_CLOSE, MF_ENABLED);
                 }
                 else
                 {
-                    EnableMenuItem(hWnd, SC_CLOSE, MF_GRAYED);
+                    EnableMenuItem(hMenu, SC_CLOSE, MF_GRAYED);
                 }
             }
         }
