@@ -14,7 +14,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
         /// <para>Error</para>
         public const int LOG_LEVEL_ERROR = 1;
         /// <para>Warning</para>
-        public const int LOG_LEVEL_WORNING = 2;
+        public const int LOG_LEVEL_WARNING = 2;
         /// <para>Information</para>
         public const int LOG_LEVEL_INFORMATION = 3;
         /// <para>Trace(Verbose)</para>
@@ -61,7 +61,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
         private int checkInterval = IntervalDefault;
 
         /// <summary>LogLevel</summary>
-        private int Loglevel = LOG_LEVEL_ERROR;
+        private int logLevel = LOG_LEVEL_ERROR;
 
         /// <summary>ErrorFlag</summary>
         private bool logError;
@@ -190,7 +190,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                     appTrace.TraceEvent(TraceEventType.Warning, count, trace_msg);
                     appTrace.Flush();
                     //addID
-                    if ((int)LOG_LEVEL_ERROR < Loglevel)
+                    if (LOG_LEVEL_ERROR < logLevel)
                     {
                         count++;
                     }
@@ -229,7 +229,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                     appTrace.TraceEvent(TraceEventType.Information, count, trace_msg);
                     appTrace.Flush();
                     //addID
-                    if ((int)LOG_LEVEL_WORNING < Loglevel)
+                    if (LOG_LEVEL_WARNING < logLevel)
                     {
                         count++;
                     }
@@ -267,7 +267,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                     appTrace.TraceEvent(TraceEventType.Verbose, count, trace_msg);
                     appTrace.Flush();
                     //addID
-                    if ((int)LOG_LEVEL_INFORMATION < Loglevel)
+                    if (LOG_LEVEL_INFORMATION < logLevel)
                     {
                         count++;
                     }
@@ -290,14 +290,14 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                 return;
             }
 
-            // An unknown level leaves the switch as it is but is still stored in Loglevel, which
+            // An unknown level leaves the switch as it is but is still stored in logLevel, which
             // decides whether count advances.
             switch (level)
             {
                 case LOG_LEVEL_ERROR:
                     appTrace.Switch.Level = SourceLevels.Error;
                     break;
-                case LOG_LEVEL_WORNING:
+                case LOG_LEVEL_WARNING:
                     appTrace.Switch.Level = SourceLevels.Warning;
                     break;
                 case LOG_LEVEL_INFORMATION:
@@ -309,7 +309,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                 default:
                     break;
             }
-            Loglevel = level;
+            logLevel = level;
         }
 
         /// <summary>

@@ -116,7 +116,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ScanToMobileBasicConfigForm_Load(object sender, EventArgs e)
+        private void BasicConfigForm_Load(object sender, EventArgs e)
         {
             Utility.writeTraceLog("BasicConfigForm_Load Start", "");
 
@@ -194,7 +194,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
 
             // A false result from isEmptyPortNo blocks the save. Nothing has been written to the
             // registry at this point.
-            if (!Utility.isEmptyPortNo(txtPort.Text.ToString()))
+            if (!Utility.isEmptyPortNo(txtPort.Text))
             {
                 // ﾎﾟｰﾄ番号の妥当性ﾁｪｯｸ
                 MessageBox.Show(Properties.Resources.IDS_ERRMSG_02, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -352,7 +352,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 string plainPwd = string.Empty;
                 // A null result from decryption clears both boxes, and OK stays disabled until a
                 // password is typed again.
-                Utility.PasswordDecryption(password.ToString(), ref plainPwd);
+                Utility.PasswordDecryption(password, ref plainPwd);
                 if (plainPwd != null)
                 {
                     this.txtPassword.Text = plainPwd;
@@ -400,7 +400,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 string port = ConfigurationSettings.AppSettings[INIKEY_PORT];
                 if (port != null)
                 {
-                    this.txtPort.Text = port.ToString();
+                    this.txtPort.Text = port;
                 }
                 else
                 {
@@ -456,13 +456,13 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             if (txtPassword.Text.Length > 0)
             {
                 // ﾊﾟｽﾜｰﾄﾞを暗号化
-                string chipherPwd = string.Empty;
+                string cipherPwd = string.Empty;
                 // If encryption gives null, the previously stored PASSWORD value is left as it
                 // was.
-                Utility.PasswordEncryption(this.txtPassword.Text, ref chipherPwd);
-                if (chipherPwd != null)
+                Utility.PasswordEncryption(this.txtPassword.Text, ref cipherPwd);
+                if (cipherPwd != null)
                 {
-                    Utility.setUserRegKeyValue(REGKEY, PASSWORD, chipherPwd.ToString());
+                    Utility.setUserRegKeyValue(REGKEY, PASSWORD, cipherPwd);
                 }
             }
 
@@ -824,7 +824,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "BasicConfigForm";
-            this.Load += new System.EventHandler(this.ScanToMobileBasicConfigForm_Load);
+            this.Load += new System.EventHandler(this.BasicConfigForm_Load);
             this.grpBasic.ResumeLayout(false);
             this.grpBasic.PerformLayout();
             this.grpDetail.ResumeLayout(false);

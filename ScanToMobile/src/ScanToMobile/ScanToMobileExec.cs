@@ -532,9 +532,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 if (this.isBasicConfigSet() == false)
                 {
                     messageBoxForm = new MessageBoxForm(SystemIcons.Information,
-                                            TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_DLGMSG_01);
+                                            Properties.Resources.IDS_DLGMSG_01);
                     Utility.writeInformationLog("Display message", "\"" +
-                        TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_DLGMSG_01 + "\"");
+                        Properties.Resources.IDS_DLGMSG_01 + "\"");
                     basicConfigForm = new BasicConfigForm();
 
                     if (callApp == ScanToMobileMain.CallApp.Organizer)
@@ -593,13 +593,13 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                     if ((ostype == OsType.Xp) ||
                         (ostype == OsType.Vista))
                     {
-                        strMsg = TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_16;
+                        strMsg = Properties.Resources.IDS_ERRMSG_16;
                     }
                     else
                     {
-                        strMsg = TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_17;
+                        strMsg = Properties.Resources.IDS_ERRMSG_17;
                     }
-                    this.messageBoxShow(strMsg, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    this.messageBoxShow(strMsg, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     Utility.writeInformationLog("Display message", "\"" + strMsg + "\"");
                 }
                 // 連携起動
@@ -658,10 +658,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 {
                     // 連携起動エラー
                     string strMsg = string.Format(
-                        TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_07,
+                        Properties.Resources.IDS_ERRMSG_07,
                         ERR_TRANS);
                     this.messageBoxShow(strMsg,
-                        TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                        Properties.Resources.IDS_MSGBOX_TITLE,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Warning);
                     Utility.writeErrorLog(MSG, strMsg);
@@ -728,11 +728,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 if (bRet == false)
                 {
                     // データ送信に失敗しました
-                    this.messageBoxShow(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_15,
-                                        TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                    this.messageBoxShow(Properties.Resources.IDS_ERRMSG_15,
+                                        Properties.Resources.IDS_MSGBOX_TITLE,
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Warning);
-                    Utility.writeErrorLog(MSG, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_15);
+                    Utility.writeErrorLog(MSG, Properties.Resources.IDS_ERRMSG_15);
                 }
                 Utility.writeTraceLog("ScanToMobileExec(execSend) End", bRet.ToString());
                 return bRet;
@@ -787,15 +787,15 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                     {
                         string strDir = System.IO.Path.GetDirectoryName(lstInFile[FILE_0]);
                         strDel = string.Format(
-                            TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_10,
+                            Properties.Resources.IDS_ERRMSG_10,
                             strDir);
                     }
                     else
                     {
-                        strDel = TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_13;
+                        strDel = Properties.Resources.IDS_ERRMSG_13;
                     }
                     DialogResult dRet = this.messageBoxShow(strDel,
-                                        TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                        Properties.Resources.IDS_MSGBOX_TITLE,
                                         MessageBoxButtons.OKCancel,
                                         MessageBoxIcon.Question);
                     Utility.writeInformationLog(MSG, "\"" + strDel + "\"");
@@ -960,22 +960,22 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 // The name without its folder may have at most FILE_LEN_MAX (80) characters.
                 if (length > FILE_LEN_MAX)
                 {
-                    string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_12, strFile);
-                    this.messageBoxShow(strMsg, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_12, strFile);
+                    this.messageBoxShow(strMsg, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
                     return false;
                 }
                 // ファイル名のBytesをチェック
                 Encoding enc = Encoding.GetEncoding("utf-8");
-                int odd = enc.GetByteCount(strFile);
-                Utility.writeTraceLog(string.Empty, string.Format("FileNameByte={0}", odd));
+                int byteCount = enc.GetByteCount(strFile);
+                Utility.writeTraceLog(string.Empty, string.Format("FileNameByte={0}", byteCount));
                 // The name may also take at most FILE_LENB_MAX (240) bytes in UTF-8. For example,
                 // 80 three-byte characters make exactly 240 bytes and pass, while 70 four-byte
                 // characters make 280 bytes and fail.
-                if (odd > FILE_LENB_MAX)
+                if (byteCount > FILE_LENB_MAX)
                 {
-                    string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_12, strFile);
-                    this.messageBoxShow(strMsg, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_12, strFile);
+                    this.messageBoxShow(strMsg, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
                     return false;
                 }
@@ -985,11 +985,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 if (lsize == 0)
                 {
                     // ファイルが壊れています
-                    this.messageBoxShow(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_18,
-                                        TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                    this.messageBoxShow(Properties.Resources.IDS_ERRMSG_18,
+                                        Properties.Resources.IDS_MSGBOX_TITLE,
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Warning);
-                    Utility.writeErrorLog(MSG, "\"" + TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_18 + "\"");
+                    Utility.writeErrorLog(MSG, "\"" + Properties.Resources.IDS_ERRMSG_18 + "\"");
                     return false;
                 }
                 Utility.writeTraceLog("ScanToMobileExec(checkFile) End", lsize.ToString());
@@ -998,9 +998,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             catch (System.IO.FileNotFoundException fnfe)
             {
                 // ファイルが見つかりません
-                string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_09, strFile);
+                string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_09, strFile);
                 this.messageBoxShow(strMsg,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                 Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
@@ -1011,9 +1011,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             catch (System.UnauthorizedAccessException uae)
             {
                 // ファイルを開けませんでした
-                string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_11, strFile);
+                string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_11, strFile);
                 this.messageBoxShow(strMsg,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                 Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
@@ -1024,9 +1024,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             catch (System.Security.SecurityException se)
             {
                 // ファイルを開けませんでした
-                string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_11, strFile);
+                string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_11, strFile);
                 this.messageBoxShow(strMsg,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                 Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
@@ -1037,9 +1037,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             catch (System.IO.IOException ioe)
             {
                 // ファイルを開けませんでした
-                string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_11, strFile);
+                string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_11, strFile);
                 this.messageBoxShow(strMsg,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                 Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
@@ -1050,9 +1050,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             catch (Exception e)
             {
                 // ファイルを開けませんでした
-                string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_11, strFile);
+                string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_11, strFile);
                 this.messageBoxShow(strMsg,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                 Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
@@ -1154,18 +1154,18 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                             if (strErrMsg == string.Empty)
                             {
                                 this.messageBoxShow(
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_15,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_ERRMSG_15,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
-                                Utility.writeErrorLog(MSG, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_15);
+                                Utility.writeErrorLog(MSG, Properties.Resources.IDS_ERRMSG_15);
                                 return false;
                             }
                             // On Retry the loop polls again at once, with no sleep and without
                             // touching iWaitCnt.
                             DialogResult dRetErr = this.messageBoxShow(
                                 strErrMsg,
-                                TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                Properties.Resources.IDS_MSGBOX_TITLE,
                                 MessageBoxButtons.RetryCancel,
                                 MessageBoxIcon.Warning);
                             Utility.writeErrorLog(MSG, strErrMsg);
@@ -1196,11 +1196,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                         if (this.mode == ScanToMobileMain.FuncMode.Exec)
                         {
                             DialogResult dRet = this.messageBoxShow(
-                                TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_15,
-                                TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                Properties.Resources.IDS_ERRMSG_15,
+                                Properties.Resources.IDS_MSGBOX_TITLE,
                                 MessageBoxButtons.RetryCancel,
                                 MessageBoxIcon.Warning);
-                            Utility.writeErrorLog(MSG, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_15);
+                            Utility.writeErrorLog(MSG, Properties.Resources.IDS_ERRMSG_15);
 
                             if (dRet == DialogResult.Cancel)
                             {
@@ -1250,9 +1250,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             if (iAllFileNum > FILE_NUM_MAX)
             {
                 // 表示可能な枚数を超えています
-                string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_08, FILE_NUM_MAX);
+                string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_08, FILE_NUM_MAX);
                 this.messageBoxShow(strMsg,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                 Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
@@ -1277,9 +1277,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             if (lAllFileSize > FILE_SIZE_B_MAX)
             {
                 // 最大サイズを超えています
-                string strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_14, FILE_SIZE_MAX);
+                string strMsg = string.Format(Properties.Resources.IDS_ERRMSG_14, FILE_SIZE_MAX);
                 this.messageBoxShow(strMsg,
-                                    TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE,
+                                    Properties.Resources.IDS_MSGBOX_TITLE,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Warning);
                 Utility.writeErrorLog(MSG, "\"" + strMsg + "\"");
@@ -1308,7 +1308,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
 
                 // 環境ファイル取得
                 System.Text.StringBuilder strMsg = new System.Text.StringBuilder(MAXPATH);
-                Utility.GetPrivateProfileString(SECINFO, KEYHWND, string.Empty, strMsg, 520, ScanToMobileMain.extAppFile);
+                Utility.GetPrivateProfileString(SECINFO, KEYHWND, string.Empty, strMsg, MAXPATH, ScanToMobileMain.extAppFile);
 
                 // 親ウィンドウハンドルを取得
                 string strHwnd = strMsg.ToString();
@@ -1338,11 +1338,11 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             Utility.writeTraceLog("ScanToMobileExec(getQuickMenu) Start", string.Empty);
 
             // クイックメニュー状態取得
-            uint uiQucikMenu = Utility.GetPrivateProfileInt(SECINFO, KEYLAUNCH, 0, strAppFile);
-            Utility.writeTraceLog(string.Empty, "iQuickMenu=" + uiQucikMenu.ToString());
+            uint uiQuickMenu = Utility.GetPrivateProfileInt(SECINFO, KEYLAUNCH, 0, strAppFile);
+            Utility.writeTraceLog(string.Empty, "iQuickMenu=" + uiQuickMenu.ToString());
             // Only the value 1 means On. A missing key reads as 0, and every other value means
             // Off.
-            if (uiQucikMenu == (uint)ScanToMobileExec.QuickMenu.On)
+            if (uiQuickMenu == (uint)ScanToMobileExec.QuickMenu.On)
             {
                 return QuickMenu.On;
             }
@@ -1363,7 +1363,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             Utility.writeTraceLog("ScanToMobileExec(getLeaveFile) Start", string.Empty);
 
             // アプリケーション設定環境ファイルのファイルパス取得
-            System.Text.StringBuilder strMsg = new System.Text.StringBuilder(260);
+            System.Text.StringBuilder strMsg = new System.Text.StringBuilder(Utility.MAXPATH);
             // The path of a second settings file is read from the app file, and the DELETEFILE
             // flag is read from that second file.
             Utility.GetPrivateProfileString(SECINFO, KEYAPPSET, string.Empty, strMsg, (uint)(strMsg.Capacity), strAppFile);
@@ -1505,15 +1505,15 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 if (Utility.IsGuestAccount() == true)
                 {
                     // ゲストユーザーでは起動できません。
-                    strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_19,
-                        TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_PRODUCT);
-                    this.messageBoxShow(strMsg, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    strMsg = string.Format(Properties.Resources.IDS_ERRMSG_19,
+                        Properties.Resources.IDS_PRODUCT);
+                    this.messageBoxShow(strMsg, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 else
                 {
                     // 連携起動エラー
-                    strMsg = string.Format(TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_ERRMSG_07, ERR_NETWORK);
-                    this.messageBoxShow(strMsg, TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile.Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    strMsg = string.Format(Properties.Resources.IDS_ERRMSG_07, ERR_NETWORK);
+                    this.messageBoxShow(strMsg, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 Utility.writeErrorLog(MSG, strMsg);
 

@@ -113,7 +113,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         private const int SSMNG_CTL_FINISH = 0;
 
         /// <summary>Log line</summary>
-        private const string SEPARETOR = "----------------------------------------------------------------";
+        private const string SEPARATOR = "----------------------------------------------------------------";
 
         /// <summary>Args arrangement</summary>
         public static string extAppFile = string.Empty;
@@ -160,7 +160,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
 
                     //begin log write
                     Utility.startLog();
-                    Utility.writeInformationLog(SEPARETOR, string.Empty);
+                    Utility.writeInformationLog(SEPARATOR, string.Empty);
                     Utility.writeInformationLog(START, APP_NAME + TAB + version);
 
                     //config
@@ -190,7 +190,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                         //no Paramater
                         messageBoxShow(Properties.Resources.IDS_ERRMSG_03, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         Utility.writeErrorLog(MSG, Properties.Resources.IDS_ERRMSG_03);
-                        return (int)EXEC_ERR;
+                        return EXEC_ERR;
                     }
                     else if (string.Compare(args[0], START_MODE, true) == 0)
                     {
@@ -228,13 +228,13 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                     }
 
                     //ParameterCheck_2
-                    if ((int)FuncMode.Else == (int)mode)
+                    if (FuncMode.Else == mode)
                     {
                         //Parameter Error
                         string msg = string.Format(Properties.Resources.IDS_ERRMSG_07, ERR_PARA);
                         messageBoxShow(msg, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         Utility.writeErrorLog(MSG, msg);
-                        return (int)EXEC_ERR;
+                        return EXEC_ERR;
                     }
 
                     //ParameterCheck_3
@@ -246,7 +246,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                             string msg = string.Format(Properties.Resources.IDS_ERRMSG_07, ERR_FILE);
                             messageBoxShow(msg, Properties.Resources.IDS_MSGBOX_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             Utility.writeErrorLog(MSG, msg);
-                            return (int)EXEC_ERR;
+                            return EXEC_ERR;
                         }
 
                     }
@@ -266,7 +266,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                             // Returns here without a message box.
                             if (!exec.getFileName(extAppFile))
                             {
-                                return (int)EXEC_ERR;
+                                return EXEC_ERR;
                             }
                         }
                     }
@@ -318,7 +318,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                                 // mutex this process never acquired, which ReleaseMutex would
                                 // reject.
                                 hMutex = null;
-                                return (int)EXEC_OK;
+                                return EXEC_OK;
                             }
                         }
                         else
@@ -337,7 +337,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                         if (!exec.execConnection())
                         {
                             exec.delFileList();
-                            return (int)EXEC_ERR;
+                            return EXEC_ERR;
                         }
                         exec.setForegroundMobile();
 
@@ -346,7 +346,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                             if (!exec.execSend())
                             {
                                 exec.delFileList();
-                                return (int)EXEC_ERR;
+                                return EXEC_ERR;
                             }
                             // Only a finished send reports FINISH to the manager.
                             ssMsg = SSMNG_CTL_FINISH;
@@ -355,7 +355,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                         {
                             if (!exec.setForeground())
                             {
-                                return (int)EXEC_ERR;
+                                return EXEC_ERR;
                             }
                         }
                     }
@@ -383,7 +383,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                         }
                     }
                     //Normal Termination
-                    return (int)EXEC_OK;
+                    return EXEC_OK;
                 }
                 catch (Exception ex)
                 {
@@ -395,7 +395,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                     // error
                     string logmsg = ex.GetType().FullName + ":" + ex.Message;
                     Utility.writeErrorLog(string.Empty, logmsg);
-                    return (int)EXEC_ERR;
+                    return EXEC_ERR;
                 }
             }
             finally
@@ -447,7 +447,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 return CallApp.Else;
             }
 
-            StringBuilder strbuf = new StringBuilder(Utility.FILE_PATH_MAX);
+            StringBuilder strbuf = new StringBuilder(Utility.MAXPATH);
 
             // Reads Application from the INFO section of the job file as an INI file, with an
             // empty string when it is missing.

@@ -55,9 +55,8 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         public const UInt16 LCID_PT = 0x0416;
         public const UInt16 LCID_RU = 0x0419;
 
-        public const int MAXPATH = 260;
         /// <summary>ファイルパスのバッファサイズ</summary>
-        public const int FILE_PATH_MAX = MAXPATH;
+        public const int MAXPATH = 260;
 
         private const string SCANTOMOBILE_COMMONKEY = "COMMON_KEY_PLACEHOLDER";
         private const int PASSWORD_SHIFT = 11;
@@ -160,15 +159,15 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         public static bool isEmptyPortNo(string inPortNo)
         {
             // NetStatの情報を取得する
-            IPGlobalProperties neti = IPGlobalProperties.GetIPGlobalProperties();
+            IPGlobalProperties properties = IPGlobalProperties.GetIPGlobalProperties();
 
             // lening情報(UDPポート値)を取得
-            IPEndPoint[] ep = neti.GetActiveUdpListeners();
+            IPEndPoint[] listeners = properties.GetActiveUdpListeners();
 
-            foreach (IPEndPoint ep1 in ep)
+            foreach (IPEndPoint listener in listeners)
             {
-                string ss = ep1.Port.ToString();
-                if (ss.CompareTo(inPortNo) == 0)
+                string port = listener.Port.ToString();
+                if (port.CompareTo(inPortNo) == 0)
                 {
                     return false;
                 }
@@ -254,7 +253,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 if (hKey != null)
                 {
                     hKey.SetValue(inRegName,
-                                    (string)inValue,
+                                    inValue,
                                     Microsoft.Win32.RegistryValueKind.String);
                     hKey.Close();
                 }
@@ -283,7 +282,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
                 if (hKey != null)
                 {
                     hKey.SetValue(inRegName,
-                                    (uint)inValue,
+                                    inValue,
                                     Microsoft.Win32.RegistryValueKind.DWord);
                     hKey.Close();
                 }
@@ -394,7 +393,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
         public static void PasswordDecryption(string szOrig, ref string szChange)
         {
             //パスワードのチェック条件を作る。
-            System.Text.RegularExpressions.Regex cg1 = new System.Text.RegularExpressions.Regex("^[!-~]+$");
+            System.Text.RegularExpressions.Regex asciiPattern = new System.Text.RegularExpressions.Regex("^[!-~]+$");
             //共通キーを取得する
             string szKeyWord = SCANTOMOBILE_COMMONKEY;
 
@@ -414,7 +413,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             }
 
             //計算してできた値をチェックして、ASCII文字列以外の値の場合エラーにする
-            if (!cg1.IsMatch(szChange))
+            if (!asciiPattern.IsMatch(szChange))
             {
                 szChange = null;
             }
@@ -490,24 +489,24 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobile
             string strDrv = System.IO.Path.GetDirectoryName(strPath);
             
             //言語ごとにファイル名の拡張文字を変更する。
-            string Lang = getLanguageName();
+            string lang = getLanguageName();
 
             //言語が中国のとき、簡体字と繁体字でファイルを変更する。
-            if (0 == string.Compare(Lang, HELP_ZH, true))
+            if (0 == string.Compare(lang, HELP_ZH, true))
             {
                 string strLocale = getLocale();
 
                 if (0 == string.Compare(strLocale, STR_ZHS, true))
                 {
-                    Lang += HELP_zhCHS;
+                    lang += HELP_zhCHS;
                 }
                 else if (0 == string.Compare(strLocale, STR_ZHT, true))
                 {
-                    Lang += HELP_zhCHT;
+                    lang += HELP_zhCHT;
                 }
             }
             //このパスとディレクトリ名から言語ごとのヘルプファイルパスを取得する。
-            string strLocalePath = strDrv + "\\" + Lang + "\\" + HELP_NAME;
+            string strLocalePath = strDrv + "\\" + lang + "\\" + HELP_NAME;
             //もし、ヘルプファイルがない場合はENのヘルプファイルを探す。
             if (false == System.IO.File.Exists(strLocalePath))
             {
