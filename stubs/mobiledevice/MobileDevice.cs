@@ -1,4 +1,4 @@
-// Stand-in for the mobile app at the other end of ScanToMobileTrans's protocol (004's network/*.cs),
+// Stand-in for the mobile app at the other end of ScanToMobileTrans's protocol (ScanToMobileTrans/src/network/*.cs),
 // on 127.0.0.1 only. It announces itself over UDP, takes the PC's TCP reply, connects with SCD
 // (the password hashed as the PC checks it), reads ACD, then receives files (SFN -> AFN, SFD -> AFD)
 // and writes each one to the folder named on its command line.
