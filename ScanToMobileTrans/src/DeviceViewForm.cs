@@ -535,9 +535,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <param name="inns">対象機器のネットワークストリーム</param>
         private void TcpSendACDDataWithOK(NetworkStream inns)
         {
-            TcpSendACDDeviceData tmpACDdata = new TcpSendACDDeviceData(1, "ACD", 0);
-            byte[] tmpsend2 = tmpACDdata.GetSendData();
-            inns.Write(tmpsend2, 0, tmpsend2.Length);
+            TcpSendACDDeviceData acdData = new TcpSendACDDeviceData(1, "ACD", 0);
+            byte[] acdBytes = acdData.GetSendData();
+            inns.Write(acdBytes, 0, acdBytes.Length);
             inns.Flush();	// クライアント側へデータ送信を指示
         }
         #endregion
@@ -603,15 +603,15 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 Util.writeInformationLog("Connected", ipAddress + "\t" + name);
 
                 // 機器アイコンを表示する。
-                if (this.deviceDispType == 8193)
+                if (this.deviceDispType == Def.StsCodeDeviceTypeSizeS)
                 {
                     this.imageDevice.Image = Resources.mobile_S;
                 }
-                else if (this.deviceDispType == 8194)
+                else if (this.deviceDispType == Def.StsCodeDeviceTypeSizeM)
                 {
                     this.imageDevice.Image = Resources.mobile_M;
                 }
-                else if (this.deviceDispType == 8195)
+                else if (this.deviceDispType == Def.StsCodeDeviceTypeSizeL)
                 {
                     this.imageDevice.Image = Resources.mobile_L;
                 }
@@ -837,15 +837,15 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     Util.writeTraceLog(this.ipAddress + " " + MethodNameTcpSendFileName + " End", "");
 
                     Util.writeTraceLog(this.ipAddress + " " + MethodNameTcpReceive + " Start", "");
-                    Byte[] tmpreceive2 = TcpReceive(ns, eventArgs);
+                    Byte[] afnBytes = TcpReceive(ns, eventArgs);
                     Util.writeTraceLog(this.ipAddress + " " + MethodNameTcpReceive + " End", "");
                     // null means the peer closed the stream.
-                    if (tmpreceive2 == null)
+                    if (afnBytes == null)
                     {
                         throw new DeviceCommunicationException(-1, this.ipAddress + " AFN Data is Null" + "\tErrorCode = ");
                     }
-                    TcpReceiveDeviceData tmpAFN = new TcpReceiveDeviceData(tmpreceive2);
-                    uint rcvStat = tmpAFN.CheckStatus("AFN");
+                    TcpReceiveDeviceData afnData = new TcpReceiveDeviceData(afnBytes);
+                    uint rcvStat = afnData.CheckStatus("AFN");
                     switch (rcvStat)
                     {
                         // Status 0 and ERR_DEVICE_FILE_INVALID both go on to the data phase. Any
@@ -857,7 +857,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                             Util.writeTraceLog(this.ipAddress + " " + MethodNameTcpSendFileData + " End", "");
 
                             Util.writeTraceLog(this.ipAddress + " " + MethodNameTcpReceive + " Start", "");
-                            Byte[] tmpreceive3 = TcpReceive(ns, eventArgs);
+                            Byte[] afdBytes = TcpReceive(ns, eventArgs);
                             Util.writeTraceLog(this.ipAddress + " " + MethodNameTcpReceive + " End", "");
                             // This is checked only after the AFD reply has been read, so the
                             // device's answer to the empty error SFD is consumed first. The
@@ -872,12 +872,12 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                             {
                                 return;
                             }
-                            if (tmpreceive3 == null)
+                            if (afdBytes == null)
                             {
                                 throw new DeviceCommunicationException(-1, this.ipAddress + " AFD Data is Null" + "\tErrorCode = ");
                             }
-                            TcpReceiveDeviceData tmpAFD = new TcpReceiveDeviceData(tmpreceive3);
-                            rcvStat = tmpAFD.CheckStatus("AFD");
+                            TcpReceiveDeviceData afdData = new TcpReceiveDeviceData(afdBytes);
+                            rcvStat = afdData.CheckStatus("AFD");
                             if (rcvStat != (uint)ResultCode.TCP_ST_NORMAL)
                             {
                                 throw new DeviceCommunicationException((int)rcvStat, this.ipAddress + " AFD Data is NG" + "\tErrorCode = ");
@@ -1158,14 +1158,14 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             }
             // The name length is the encoded byte count, which differs from the character count
             // for multi-byte names.
-            TcpSendSFNDeviceData tmpSFNdata = new TcpSendSFNDeviceData(1
+            TcpSendSFNDeviceData sfnData = new TcpSendSFNDeviceData(1
                                                                             , "SFN"
                                                                             , fileSize
                                                                             , Util.EncodeCharCode.GetBytes(sendFileName).Length
                                                                             , Util.EncodeCharCode.GetBytes(sendFileName));
 
-            Byte[] tmpsend3 = tmpSFNdata.GetSendData();
-            inns.Write(tmpsend3, 0, tmpsend3.Length);
+            Byte[] sfnBytes = sfnData.GetSendData();
+            inns.Write(sfnBytes, 0, sfnBytes.Length);
             inns.Flush();
         }
 
@@ -1234,7 +1234,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     }
                 }
 
-                Byte[] tmpsend4 = null;
+                Byte[] sfdBytes = null;
                 if (fileIsOK == false)
                 {
                     // ファイルが開けなかった場合はファイルなしで送る
@@ -1253,10 +1253,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     sendSFDData.SetLastDataStatus(lastData);
                     sendSFDData.SendData = new byte[0];
                                     
-                    tmpsend4 = sendSFDData.GetSendData();
+                    sfdBytes = sendSFDData.GetSendData();
                     try
                     {
-                        inns.Write(tmpsend4, 0, tmpsend4.Length);
+                        inns.Write(sfdBytes, 0, sfdBytes.Length);
                     }
                     catch (Exception e)
                     {
@@ -1303,10 +1303,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     sendSFDData.SetLastDataStatus(1);
                 }
 
-                tmpsend4 = sendSFDData.GetSendData();
+                sfdBytes = sendSFDData.GetSendData();
                 try
                 {
-                    inns.Write(tmpsend4, 0, tmpsend4.Length);
+                    inns.Write(sfdBytes, 0, sfdBytes.Length);
                 }
                 catch (Exception e)
                 {
@@ -1330,10 +1330,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                         sendSFDData.SetSendStatus(SENDSTATUS.CANCEL_BUTTON);
                         sendSFDData.SetLastDataStatus(1);
                         sendSFDData.SendData = new byte[0];
-                        tmpsend4 = sendSFDData.GetSendData();
+                        sfdBytes = sendSFDData.GetSendData();
                         try
                         {
-                            ns.Write(tmpsend4, 0, tmpsend4.Length);
+                            ns.Write(sfdBytes, 0, sfdBytes.Length);
                         }
                         catch (Exception e)
                         {
@@ -1362,10 +1362,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                         {
                             sendSFDData.SetLastDataStatus(1);
                         }
-                        tmpsend4 = sendSFDData.GetSendData();
+                        sfdBytes = sendSFDData.GetSendData();
                         try
                         {
-                            ns.Write(tmpsend4, 0, tmpsend4.Length);
+                            ns.Write(sfdBytes, 0, sfdBytes.Length);
                         }
                         catch (Exception e)
                         {
@@ -1495,8 +1495,8 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             {
                 do
                 {
-                    byte[] buffer = new byte[1024];
-                    int cnt = inns.Read(buffer, 0, 1024);
+                    byte[] buffer = new byte[Def.BuffsizeTelegram];
+                    int cnt = inns.Read(buffer, 0, Def.BuffsizeTelegram);
                     // Read returns 0 only when the peer has closed the connection.
                     if (cnt == 0)
                     {
@@ -1505,9 +1505,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     }
                     total.Write(buffer, 0, cnt);
                 } while (inns.DataAvailable);
-                byte[] bufresult = total.ToArray();
+                byte[] received = total.ToArray();
                 Util.writeTraceLog(this.ipAddress + " " + MethodNameTcpReceive, string.Format("Return {0}", true));
-                return bufresult;
+                return received;
             }
         }
         #endregion

@@ -42,7 +42,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
 
             // Set Help
             helpPath_ = helpPath;
-            helpKeyword_ = Util.GetHelpKeyword(2);
+            helpKeyword_ = Util.GetHelpKeyword(Def.HLP_FORMCODE_ERRLIST);
 
             listErrView.FullRowSelect = true;
             listErrView.GridLines = true;

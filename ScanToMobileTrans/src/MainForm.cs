@@ -254,7 +254,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <summary>アプリケーションで接続することができる台数</summary>
         private int MaxConnectCount = MaxConnectCountLowerLimit;
         /// <summary>アプリケーションの送信バッファサイズ</summary>
-        private int buffsizeAtSendFile = 32 * 1024; // バッファサイズの初期値は32K
+        private int buffsizeAtSendFile = Def.BuffsizeDefaultSendFile; // バッファサイズの初期値は32K
         #endregion
 
         #region フォーム以外で定義
@@ -277,7 +277,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <summary>アプリ起動中？フラグ</summary>
         private bool isStartingApplication = true;
         /// <summary>アプリパスワード</summary>
-        private byte[] password = new byte[16];
+        private byte[] password = new byte[Def.ByteSizePassWord];
         /// <summary>最終エラー表示メッセージ</summary>
         private string lastErrorMessage = "";
         /// <summary>コンピュータ名</summary>
@@ -1261,7 +1261,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             if (e.KeyCode == Keys.F1)
             {
                 // F1 works anywhere on the form because KeyPreview is set.
-                string key = Util.GetHelpKeyword(1);
+                string key = Util.GetHelpKeyword(Def.HLP_FORMCODE_MAIN);
                 Help.ShowHelp(new Control(), helpPath, HelpNavigator.TopicId, key);
             }
         }
@@ -1347,7 +1347,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             }
             catch
             {
-                string displaymsg = String.Format(Properties.Resources.MsgInternalError, 8);
+                string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrAccessConfig);
                 Util.writeErrorLog("Display message", displaymsg);
 
                 SetVisibleContextMenu(false);
@@ -1367,7 +1367,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             }
             catch
             {
-                buffsizeAtSendFile = 32 * 1024;
+                buffsizeAtSendFile = Def.BuffsizeDefaultSendFile;
             }
             Util.writeTraceLog("Writing Buffer Size = " + buffsizeAtSendFile + "byte", "");
 
@@ -1409,7 +1409,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 // Any failure while setting up IPC ends the application.
                 appStatus = AppStatus.STS_CANNOT_ACCEPT;
 
-                string displaymsg = String.Format(Properties.Resources.MsgInternalError, 9);
+                string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrRemoteObjectCreate);
                 Util.writeErrorLog("Display message", displaymsg);
 
                 SetVisibleContextMenu(false);
@@ -1489,7 +1489,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             {
                 appStatus = AppStatus.STS_CANNOT_ACCEPT;
 
-                string displaymsg = String.Format(Properties.Resources.MsgInternalError, 13);
+                string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrAccessRegistry);
                 Util.writeErrorLog("Display message", displaymsg);
 
                 SetVisibleContextMenu(false);
@@ -1503,7 +1503,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             {
                 // Marks startup as over, so later UDP errors show their dialog.
                 isStartingApplication = false; // 起動を失敗
-                lastErrorMessage = String.Format(Properties.Resources.MsgNetworkIsNotAvailable, 11);               
+                lastErrorMessage = String.Format(Properties.Resources.MsgNetworkIsNotAvailable, (int)Def.DispNetworkErrorCode.ErrNetworkIsNotAvailable);               
                 appStatus = AppStatus.STS_CANNOT_ACCEPT;                                        // アプリケーションで接続できない状態にする
 
                 // コンテキストメニュの状態を更新
@@ -1560,7 +1560,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 {
                     appStatus = AppStatus.STS_CANNOT_ACCEPT;
 
-                    string displaymsg = String.Format(Properties.Resources.MsgInternalError, 10);
+                    string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrPCMacAddress);
                     Util.writeErrorLog("Display message", displaymsg);
 
                     SetVisibleContextMenu(false);
@@ -2083,7 +2083,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     }
 
                     // コンテキストメニュの状態を更新
-                    lastErrorMessage = String.Format(Properties.Resources.MsgNetworkIsNotAvailable, 12);
+                    lastErrorMessage = String.Format(Properties.Resources.MsgNetworkIsNotAvailable, (int)Def.DispNetworkErrorCode.ErrNetworkUnknown);
                     appStatus = AppStatus.STS_CANNOT_ACCEPT;    // アプリケーションで接続できない状態にする
 
                     SetEnableOpen(false);   // アプリの選択を無効
@@ -2155,7 +2155,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                         DispAppStatusAndIcon();
                         SetVisibleContextMenu(true);       // アイコンを表示
                         UpdatePanelText();
-                        string displaymsg = String.Format(Properties.Resources.MsgInternalError, 14);
+                        string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrPortOpen);
                         Util.writeWarningLog("Display message", displaymsg);
                         SetVisibleContextMenu(false);
                         DispMessageBox(displaymsg);
@@ -2256,7 +2256,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
 
                         // ステータスバー、フォームの状態を更新
                         UpdatePanelText();
-                        string displaymsg = String.Format(Properties.Resources.MsgInternalError, 14);
+                        string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrPortOpen);
                         Util.writeWarningLog("Display message", displaymsg);
                         SetVisibleContextMenu(false);
                         DispMessageBox(displaymsg);
@@ -2307,8 +2307,8 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                     // already buffered. The request is parsed from whatever has arrived by then.
                     do
                     {
-                        stream = new Byte[1024];
-                        int readsize = ns.Read(stream, 0, 1024);
+                        stream = new Byte[Def.BuffsizeTelegram];
+                        int readsize = ns.Read(stream, 0, Def.BuffsizeTelegram);
 
                         // Zero bytes means the peer closed before sending a request.
                         if (0 == readsize)  // 切断された
@@ -3257,7 +3257,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 {
                     appStatus = AppStatus.STS_CANNOT_ACCEPT;
 
-                    string displaymsg = String.Format(Properties.Resources.MsgInternalError, 10);
+                    string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrPCMacAddress);
                     Util.writeErrorLog("Display message", displaymsg);
 
                     SetVisibleContextMenu(false);
@@ -3500,7 +3500,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         private void btnHelp_Click(object sender, EventArgs e)
         {
             Util.writeInformationLog("On Button[Help]", "");
-            string key = Util.GetHelpKeyword(1);
+            string key = Util.GetHelpKeyword(Def.HLP_FORMCODE_MAIN);
             Help.ShowHelp(new Control(), helpPath, HelpNavigator.TopicId, key);
         }
         #endregion
@@ -3713,7 +3713,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             {
                 // If the settings program is not next to the executable, the position is saved,
                 // Delete-flagged files are removed, and the application exits.
-                string displaymsg = String.Format(Properties.Resources.MsgInternalError, 12);
+                string displaymsg = String.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrFileScanToMobile);
                 Util.writeErrorLog("Display message", displaymsg);
 
                 SaveFormLocation();
@@ -3758,7 +3758,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         private void ToolStripMenuItem_Help_Click(object sender, EventArgs e)
         {
             Util.writeInformationLog(MethodNameToolStripMenuItem_Help_Click, "");
-            string key = Util.GetHelpKeyword(3);
+            string key = Util.GetHelpKeyword(Def.HLP_CONTEXTMENU);
             Help.ShowHelp(new Control(), helpPath, HelpNavigator.TopicId, key);
         }
         #endregion

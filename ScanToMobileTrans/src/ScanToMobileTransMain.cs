@@ -24,7 +24,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// Exactly three arguments are accepted: mode, language and help folder.
         /// </summary>
         private const int commandArgsCount = 3;
-        private const string SEPARETOR = "----------------------------------------------------------------";
+        private const string SEPARATOR = "----------------------------------------------------------------";
 
         /// <summary>
         /// アプリケーションのメイン エントリ ポイントです。
@@ -47,7 +47,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 string vinfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion;
 
                 // ログファイルに区切り線を入れる。
-                Util.writeInformationLog(SEPARETOR, "");
+                Util.writeInformationLog(SEPARATOR, "");
                 // アプリケーション起動メッセージ
                 Util.writeInformationLog("Start", "楽２モバイル連携\t" + vinfo);
 
@@ -63,10 +63,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 // 引数の数をチェック
                 if (args.Length != commandArgsCount)
                 {
-                    // The number in the message tells which check failed: 2 for argument count, 6
-                    // for language, 7 for second instance, 99 for exceptions. Parameter errors
-                    // carry ConsoleUtil's own code.
-                    dispMessage = string.Format(Properties.Resources.MsgInternalError, 2);
+                    // The number in the message tells which check failed. Parameter errors carry
+                    // ConsoleUtil's own code.
+                    dispMessage = string.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrArgsCount);
                     Util.writeErrorLog("Display message", dispMessage);
                     MessageBox.Show(dispMessage, Properties.Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return 0;
@@ -76,10 +75,10 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 ConsoleUtil consoleUtil = new ConsoleUtil(args);
 
                 // コマンドラインパラメータ取得
-                Def.DispErrorCode dec = consoleUtil.CheckCommandParam();
-                if (dec != Def.DispErrorCode.ErrOK)
+                Def.DispErrorCode errorCode = consoleUtil.CheckCommandParam();
+                if (errorCode != Def.DispErrorCode.ErrOK)
                 {
-                    dispMessage = string.Format(Properties.Resources.MsgInternalError, (int)dec);
+                    dispMessage = string.Format(Properties.Resources.MsgInternalError, (int)errorCode);
                     Util.writeErrorLog("Display message", dispMessage);
                     MessageBox.Show(dispMessage, Properties.Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return 0;
@@ -88,7 +87,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 // 言語設定
                 if (!Util.setUICulture(consoleUtil.Lang))
                 {
-                    dispMessage = string.Format(Properties.Resources.MsgInternalError, 6);
+                    dispMessage = string.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrCulture);
                     Util.writeErrorLog("Display message", dispMessage);
                     MessageBox.Show(dispMessage, Properties.Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return 0;
@@ -100,7 +99,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
                 // once.
                 if (!appMutex.WaitOne(0, false))
                 {
-                    dispMessage = string.Format(Properties.Resources.MsgInternalError, 7);
+                    dispMessage = string.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrDoubleStart);
                     Util.writeErrorLog("Display message", dispMessage);
                     MessageBox.Show(dispMessage, Properties.Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return 0;
@@ -116,21 +115,21 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             catch (System.Exception ex)
             {
                 // エラーメッセージをログファイルに記録する
-                dispMessage = string.Format(Properties.Resources.MsgInternalError, 99);
+                dispMessage = string.Format(Properties.Resources.MsgInternalError, (int)Def.DispErrorCode.ErrUnknown);
                 string exMessage = String.Empty;
-                Exception inex = ex;
+                Exception innerException = ex;
                 // Walks to the innermost exception, and only its message is logged.
                 while (true)
                 {
-                    if (inex.InnerException == null)
+                    if (innerException.InnerException == null)
                     {
-                        exMessage = inex.Message;
+                        exMessage = innerException.Message;
                         break;
                     }
-                    inex = inex.InnerException;
+                    innerException = innerException.InnerException;
                 }
                 Util.writeErrorLog("Display message", dispMessage + "\t" + exMessage);
-                // The user sees only code 99; the exception text goes to the log alone.
+                // The user sees only the code ErrUnknown; the exception text goes to the log alone.
                 MessageBox.Show(dispMessage, Properties.Resources.AppName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return 0;
             }

@@ -15,7 +15,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
     {
         #region 定数
         public const int LOG_LEVEL_ERROR = 1;
-        public const int LOG_LEVEL_WORNING = 2;
+        public const int LOG_LEVEL_WARNING = 2;
         public const int LOG_LEVEL_INFORMATION = 3;
         public const int LOG_LEVEL_TRACE = 4;
         private const string TRACE_NAME = "LogFile";
@@ -38,7 +38,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
         /// never lets this drop below 100.
         /// </summary>
         private int checkInterval = IntervalDefault;     // チェック設定（行数）
-        private int Loglevel = LOG_LEVEL_ERROR; // ログレベル
+        private int logLevel = LOG_LEVEL_ERROR; // ログレベル
         // トレースソース変数
         private static TraceSource appTrace;
         /// <summary>
@@ -143,7 +143,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                         appTrace.Flush();
                         // Warning lines advance count only when the level is warning or higher. That
                         // is when the switch actually lets them through.
-                        if (LOG_LEVEL_ERROR < Loglevel)
+                        if (LOG_LEVEL_ERROR < logLevel)
                         {
                             count++;
                         }
@@ -175,7 +175,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                         // トレース書き込み
                         appTrace.Flush();
                         // Information lines advance count only at information level or higher.
-                        if (LOG_LEVEL_WORNING < Loglevel)
+                        if (LOG_LEVEL_WARNING < logLevel)
                         {
                             count++;
                         }
@@ -208,7 +208,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                         // トレース書き込み
                         appTrace.Flush();
                         // Trace lines advance count only at trace level.
-                        if (LOG_LEVEL_INFORMATION < Loglevel)
+                        if (LOG_LEVEL_INFORMATION < logLevel)
                         {
                             count++;
                         }
@@ -227,14 +227,14 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
             if (!logError)
             {
                 // Values outside 1 to 4 leave the switch unchanged. They are still stored in
-                // Loglevel, where they decide which writes advance count.
+                // logLevel, where they decide which writes advance count.
                 switch (level)
                 {
                     case LOG_LEVEL_ERROR:
                         // エラー以上をトレースレベルに設定
                         appTrace.Switch.Level = SourceLevels.Error;
                         break;
-                    case LOG_LEVEL_WORNING:
+                    case LOG_LEVEL_WARNING:
                         // ワーニング以上をトレースレベルに設定
                         appTrace.Switch.Level = SourceLevels.Warning;
                         break;
@@ -249,7 +249,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.Log
                     default:
                         break;
                 }
-                Loglevel = level; // ログレベル設定
+                logLevel = level; // ログレベル設定
             }
         }
 

@@ -234,12 +234,12 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common
 		{
 			// checked makes a size above about 2 GB (in KB) throw OverflowException instead of
 			// wrapping to a negative buffer size.
-			int	cuBuffSize = checked( KBsize * CONVKBYTETOBYTE );
+			int	buffSize = checked( KBsize * CONVKBYTETOBYTE );
 			// The buffer is clamped to 10240 bytes to 4 MB; for example 3 KB gives 3072 and is
 			// raised to 10240, while 5000 KB gives 5120000 and is cut to 4194304.
-			if( cuBuffSize > 4096 * 1024 )	return	4096 * 1024;
-			if( cuBuffSize < 10240 )	return	10240;
-			return	cuBuffSize;
+			if( buffSize > Def.BuffsizeUpperLimitSendFile )	return	Def.BuffsizeUpperLimitSendFile;
+			if( buffSize < Def.BuffsizeLowerLimitSendFile )	return	Def.BuffsizeLowerLimitSendFile;
+			return	buffSize;
 		}
 
 		/// <summary>
@@ -278,16 +278,16 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common
 		/// <returns>	算出値</returns>
 		public static byte[] GetPassword( string strPassword )
 		{
-			byte[]	inputPassword = new byte[16];					// ハッシュ化用バッファ
+			byte[]	inputPassword = new byte[Def.ByteSizePassWord];					// ハッシュ化用バッファ
 			// An empty password gives sixteen zero bytes, the same length as an MD5 hash, without
 			// hashing; a null string is not caught here and fails in GetBytes.
 			if( strPassword == "" )	return	inputPassword;
 
 			// Non-ASCII characters become '?' under ASCII encoding, so passwords differing only in
 			// such characters hash the same.
-			byte[]	tmpInputPassword = System.Text.Encoding.ASCII.GetBytes( strPassword );
+			byte[]	passwordBytes = System.Text.Encoding.ASCII.GetBytes( strPassword );
 			MD5CryptoServiceProvider	encryptMD5 = new MD5CryptoServiceProvider();
-			inputPassword = encryptMD5.ComputeHash( tmpInputPassword );	// ハッシュ化
+			inputPassword = encryptMD5.ComputeHash( passwordBytes );	// ハッシュ化
 
 			return	inputPassword;
 		}		
@@ -353,17 +353,17 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common
 		public static	string GetHelpKeyword( int formCode  )
 		{
 			string keyword	= "";
-			// Codes 1 and 3 map to the same keyword; any other code returns an empty string.
+			// The main form and the context menu share one keyword; any other code returns an empty string.
 			switch( formCode ) {
-				case 1:
+				case Def.HLP_FORMCODE_MAIN:
 					//メインキーワード
 					keyword = HLPKEY_MAIN;
 					break;
-				case 2:
+				case Def.HLP_FORMCODE_ERRLIST:
 					//エラー一覧キーワード
 					keyword = HLPKEY_ERRLIST;
 					break;
-				case 3:
+				case Def.HLP_CONTEXTMENU:
 					//コンテキストメニューキーワード
 					keyword = HLPKEY_CONTEXTMENU;
 					break;

@@ -127,19 +127,18 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
         {
             // Compared after reversal, so the wire must carry this value big-endian.
             uint keyCode = BitConverter.ToUInt32(this.header.KeyCode, 0);
-            if (keyCode != 0x53574642)
+            if (keyCode != Def.StsCodeKeyCode)
             {
-                // 8, 9 and 10 tell a key, command or address failure apart.
-                return 8;
+                return Def.NetworkStatusDiffKeyCode;
             }
-            uint CmdCode = BitConverter.ToUInt32(this.header.CommandCode, 0);
-            if (CmdCode != 0x00000000)
+            uint commandCode = BitConverter.ToUInt32(this.header.CommandCode, 0);
+            if (commandCode != Def.StsCodeCommandCode)
             {
-                return 9;
+                return Def.NetworkStatusDiffCommandCode;
             }
             if(this.header.Ipa == null)
             {
-                return 10;
+                return Def.NetworkStatusIllegalIP;
             }
             return Def.NetworkStatusOk;
         }

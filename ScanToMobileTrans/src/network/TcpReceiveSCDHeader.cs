@@ -1,3 +1,5 @@
+using TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common;
+
 namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network {
     /// <summary>
     /// TCP受信で使用するTCP受信要求電文ヘッダ（制御コード：SCD）を保持するクラス
@@ -33,7 +35,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network {
         /// <summary>
         /// 16 bytes per Def.ByteSizePassWord.
         /// </summary>
-        private byte[] password = new byte[16];     // Password
+        private byte[] password = new byte[Def.ByteSizePassWord];     // Password
         /// <summary>
         /// Null until parsed. Its encoded length is given by DeviceNameSize, not by this string's
         /// length.
