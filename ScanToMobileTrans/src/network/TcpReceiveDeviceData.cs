@@ -51,9 +51,9 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             offset += Def.ByteSizeStatusCode;
 
             // 予約データ
-            byte[] bw = new byte[Def.ByteSizeReserve];
-            Array.Copy(receivedata, offset, bw, 0, Def.ByteSizeReserve);
-            this.header.Reserve = bw;
+            byte[] reserve = new byte[Def.ByteSizeReserve];
+            Array.Copy(receivedata, offset, reserve, 0, Def.ByteSizeReserve);
+            this.header.Reserve = reserve;
         }
 
         /// <summary>

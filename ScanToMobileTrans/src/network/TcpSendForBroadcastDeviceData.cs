@@ -82,7 +82,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.network
             string hdrWord = "";
             // The MAC is read as hex pairs with no separators, for example "0011AABBCCDD". Only
             // MacAddressLength pairs are read, and a shorter string makes Substring throw.
-            for (int a = 0; a < 8; a++)
+            for (int a = 0; a < Def.ByteSizeMacAddress; a++)
             {
                 if (a >= Def.MacAddressLength)
                 {
