@@ -86,7 +86,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
         /// <summary>ipcポート 接頭子</summary>
         private const string PortHead  = @"Port_Raku2_";
         /// <summary>ipcポート パス区切り</summary>
-        private const string PassSep   = @"_";
+        private const string PathSep   = @"_";
 
         /// <summary>同報送信種別：スキャナ状態通知</summary>
         private const int SendKindScannerStatus = 1;
@@ -1387,7 +1387,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans
             try
             {
                 // ポート名：アプリケーションを実行したドメイン＋ログイン名の組み合わせ
-                string userPort = PortHead + Environment.UserDomainName + PassSep + Environment.UserName;
+                string userPort = PortHead + Environment.UserDomainName + PathSep + Environment.UserName;
 
                 IpcServerChannel channel = new IpcServerChannel(userPort);
                 ChannelServices.RegisterChannel(channel, false);

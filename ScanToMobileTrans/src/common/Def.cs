@@ -20,7 +20,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common {
         /// ヘルプモード=======================================================
         /// </summary>
         // ScanSnap Organizer
-        public const int HelpModeScanSnapOrganaizer = 0x01;
+        public const int HelpModeScanSnapOrganizer = 0x01;
         // ScanSnap Manager
         public const int HelpModeScanSnapManager = 0x02;
         // FI Manager
@@ -223,7 +223,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common {
         /// <summary>
         /// ログ用文字列フォーマット
         /// </summary>
-        public const string LogFileNotFountEx = "FileNotFound Exception";
+        public const string LogFileNotFoundEx = "FileNotFound Exception";
 
         /// <summary>
         /// ログ用文字列フォーマット
@@ -772,7 +772,7 @@ namespace TELDANEX.DORBETRA.Image.ScanToOffice.ScanToMobileTrans.common {
         /// <summary>
         /// スキャナー状態[受信通知（ＳＣＤ）電文]：操作画面その他を表示中
         /// </summary>
-        public const uint StsCodeScannerShowOthreDlg = 2;
+        public const uint StsCodeScannerShowOtherDlg = 2;
 
         /// <summary>
         /// キーコード：固定値
