@@ -110,8 +110,8 @@ namespace ScanToSFUpload.Controller
         #region Private methods
 
         /// <summary>
-        /// Returns RC_NORMAL on success or one of the RC_ADDRESS_MASTER_ codes. settings is never null, but it may be
-        /// partial on failure.
+        /// Returns RC_NORMAL on success or one of the RC_ADDRESS_MASTER_ codes. settings is never
+        /// null, but it may be partial on failure.
         /// </summary>
         private int ReadAddressMaster(out List<ColumnSettings> settings)
         {
